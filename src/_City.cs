@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+
+namespace Api
+{
+    public class _City
+    {
+        [DataMember(Order = 0)]
+        public string cityname { get; set; }
+        [DataMember(Order = 1)]
+        public Int32 ctid { get; set; }
+
+    }
+}
