@@ -276,7 +276,7 @@ namespace Api
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     try
                     {
-                        var httprequest = (HttpWebRequest)WebRequest.Create("https://sms.bridetec.example/submitsms.jsp?user=YOUR_SMS_USER&key=YOUR_SMS_KEY&mobile=" + Mobile.ToString() + "&message=Hi,%20OTP%20for%20registration%20" + result.ToString() + "%20Team,%20BrateBex&senderid=SENDID&accusage=1&entityid=YOUR_ENTITY_ID&tempid=YOUR_TEMPLATE_ID");
+                        var httprequest = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["OtpSmsUrl"] + "?user=YOUR_SMS_USER&key=YOUR_SMS_KEY&mobile=" + Mobile.ToString() + "&message=Hi,%20OTP%20for%20registration%20" + result.ToString() + "%20Team,%20BrateBex&senderid=SENDID&accusage=1&entityid=YOUR_ENTITY_ID&tempid=YOUR_TEMPLATE_ID");
                         httprequest.Method = "GET";
                         httprequest.Timeout = 10000;
                         using (var httpresponse = httprequest.GetResponse())
@@ -365,7 +365,7 @@ namespace Api
         {
             string MyEmailAddress = "noreply@bratebex.example";
             string Mypwd = "YOUR_SMTP_PASSWORD";
-            string SmtpServer = "webmail.bratebex.example";
+            string SmtpServer = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
             string bodyContent = "<table style='width:650px; border:1px solid gray; border-spacing:0px; font-family:Segoe UI;' cellpadding='0' cellspacing='0'>";
             bodyContent += "<tr style='font-weight:bold;background:#F0F0E9; height:38px;'><td style='color:black; font-weight:bold; padding-left:10px; width:133px;'>Welcome !</td><td style='font-weight:bold;padding-left:107px;width:306px;'><a href='http://BrateBex Pvt Ltd ' style='text-decoration:none;color:black;'>BrateBex Pvt Ltd </a></td><td style='font-weight:bold; width:195px;'><a href='http://BrateBex Pvt Ltd ' style='text-decoration:none;color:black;'>http://BrateBex.example</a></td></tr><br/>";
             bodyContent += "<tr style=''>";
@@ -455,7 +455,7 @@ namespace Api
         public static DateTime GetDateTime()
         {
             DateTime network_time = DateTime.MinValue;
-            HttpWebRequest http_web_request = (HttpWebRequest)WebRequest.Create("http://www.microsoft.com");
+            HttpWebRequest http_web_request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["TimeUrl"]);
             http_web_request.Method = "GET";
             http_web_request.Accept = "text/html, application/xhtml+xml, */*";
             http_web_request.UserAgent = "Mozilla/5.0 (compatible; MSIE 10.0; Windows NT 6.1; Trident/6.0)";

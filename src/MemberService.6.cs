@@ -8,8 +8,6 @@ using System.Runtime.Serialization;
 using System.Web;
 using System.Net;
 using System.Text;
-using sms_password;
-using Razorpay.Api;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using System.Web.UI;
@@ -30,11 +28,6 @@ namespace Api
         SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionStrings"].ToString());
         int paymode_Con = 0;
         string strResult = null;
-
-        private static string SqlLiteral(string value)
-        {
-            return (value ?? "").Replace("'", "''");
-        }
 
         public List<_CouponDeatils> _Coupon_Deatils()
 
@@ -241,7 +234,7 @@ namespace Api
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11;
 
-                var baseUrl = "https://api.myhubble.money/v1/partners/auth/login";
+                var baseUrl = ConfigurationManager.AppSettings["HubbleUrl"] + "/auth/login";
 
                 var requestBody = new
                 {
@@ -282,7 +275,7 @@ namespace Api
                     return null;
                 }
 
-                string baseUrl = "https://api.myhubble.money/v1/partners/products";
+                string baseUrl = ConfigurationManager.AppSettings["HubbleUrl"] + "/products";
                 string urlWithParams = $"{baseUrl}?pageNo={pageNo}&limit={pageLimit}";
 
                 using (HttpClient client = new HttpClient())
@@ -330,7 +323,7 @@ namespace Api
                     return null;
                 }
 
-                string url = $"https://api.myhubble.money/v1/partners/products/{productId}";
+                string url = $"{ConfigurationManager.AppSettings["HubbleUrl"]}/products/{productId}";
 
                 using (HttpClient client = new HttpClient())
                 {
@@ -489,7 +482,7 @@ namespace Api
                     return null;
                 }
 
-                string url = $"https://api.myhubble.money/v1/partners/orders/{orderId}";
+                string url = $"{ConfigurationManager.AppSettings["HubbleUrl"]}/orders/{orderId}";
 
                 using (HttpClient client = new HttpClient())
                 {
@@ -580,7 +573,7 @@ namespace Api
                 bodyData.referenceId = "ORDER_" + DateTime.UtcNow.ToString("yyyyMMddHHmmssfff");
                 using (HttpClient client = new HttpClient())
                 {
-                    string apiUrl = "https://api.myhubble.money/v1/partners/orders";
+                    string apiUrl = ConfigurationManager.AppSettings["HubbleUrl"] + "/orders";
 
                     client.DefaultRequestHeaders.Accept.Clear();
                     client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));

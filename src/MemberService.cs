@@ -335,7 +335,7 @@ namespace Api
                     {
                         Str = "Uid :" + dt2.Rows[0]["LoginId"].ToString() + "/Pass :" + dt2.Rows[0]["firstpassword"].ToString() + "";
 
-                        HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create("http://203.0.113.10/sendsms/bulksms?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["loginid"].ToString() + " Your reference code - " + encrypt(dt2.Rows[0]["loginid"].ToString()) + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
+                        HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["BulkSmsUrl"] + "?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["loginid"].ToString() + " Your reference code - " + encrypt(dt2.Rows[0]["loginid"].ToString()) + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
                         HttpWebResponse Response = (HttpWebResponse)Restcall.GetResponse();
                         dt2.Dispose();
                     }
@@ -490,7 +490,7 @@ namespace Api
                                     Str = dt2.Rows[0]["LoginId"].ToString();
                                     double edr = Convert.ToDouble(dt2.Rows[0]["introRegNo"]);
                                     string edr1 = objDut.GetScalar("select loginid  from member_master where regno="+edr.ToString()+" ").ToString();
-                                    HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create("http://203.0.113.10/sendsms/bulksms?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["mobile"].ToString() + " Your reference code - " + dt2.Rows[0]["randomid"].ToString() + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
+                                    HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["BulkSmsUrl"] + "?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["mobile"].ToString() + " Your reference code - " + dt2.Rows[0]["randomid"].ToString() + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
                                     HttpWebResponse Response = (HttpWebResponse)Restcall.GetResponse();
                                 }
                                 dt2.Dispose();

@@ -12,12 +12,10 @@ namespace Api
     /// unset cid goes out as 0.
     /// </summary>
     [DataContract]
-    public class _City
+    public partial class _City
     {
         [DataMember(Order = 0)]
         public int cid { get; set; }
-        [DataMember(Order = 1)]
-        public string cityname { get; set; }
         
 
     }

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 
 namespace Api
 {
-    public class _City
+    public partial class _City
     {
         [DataMember(Order = 0)]
         public string cityname { get; set; }
