@@ -346,7 +346,7 @@ namespace Api
                 cmd.Parameters.AddWithValue("@dmid", Convert.ToInt32(0));
                 cmd.Parameters.AddWithValue("@totalbv", Convert.ToDecimal(0));
                 cmd.Parameters.AddWithValue("@Couriername", "Self Delivery");
-                cmd.Parameters.AddWithValue("@refno", paymode);
+                cmd.Parameters.AddWithValue("@paymentmode", paymode);
                 if (paymode.ToString() == "Ewallet")
                 {
                     double wtotalCredit = Convert.ToDouble(objDut.GetScalar("SELECT  Sum(credit) FROM   member_account WHERE  regno =" + Convert.ToInt64(mRegno).ToString() + " AND etype = 0 ").ToString());
@@ -393,7 +393,6 @@ namespace Api
                 else
                 {
                     cmd.Parameters.AddWithValue("@paymentdate", DateTime.Now);
-                    cmd.Parameters.AddWithValue("@paymentmode", paymode);
                     cmd.Parameters.AddWithValue("@verifycode", "N/A");
                     cmd.Parameters.AddWithValue("@verify", 0);
                     cmd.Parameters.AddWithValue("@bankname", "");

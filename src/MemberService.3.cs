@@ -88,7 +88,7 @@ namespace Api
                            select new _AvailableEpin
                            {
                                epinnumber = dr["epinnumber"].ToString(),
-                               kitprice = string.Format("{0:f}", Convert.ToDouble(dr["kprice"].ToString())),
+                               kitprice = string.Format("{0:f}", Convert.ToDouble(dr["kitprice"].ToString())),
                                loginid = dr["loginid"].ToString(),
                                regdate=Convert.ToDateTime(dr["regdate"].ToString()).ToString("dd/MM/yyyy"),
 

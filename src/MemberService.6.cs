@@ -408,7 +408,7 @@ namespace Api
             public int maxVouchersPerOrder { get; set; }
             public object maxVouchersPerDenomination { get; set; }
             public object maxDenominationsPerOrder { get; set; }
-            public object denominations { get; set; }
+            public List<decimal> denominations { get; set; }
         }
 
         public class UsageInstructions

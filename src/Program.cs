@@ -25,7 +25,7 @@ namespace Api
         public static WebServiceHost CreateHost()
         {
             WebServiceHost host = new WebServiceHost(typeof(MemberService), new Uri(ConfigurationManager.AppSettings["BaseAddress"]));
-            ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IMemberService), new WebHttpBinding(), "");
+            ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IMemberService), new WebHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
             foreach (OperationDescription operation in endpoint.Contract.Operations)
             {
                 Type returned = operation.SyncMethod.ReturnType;
