@@ -468,6 +468,7 @@ namespace Api
                 string todaysDates = http_web_response.Headers["date"];
                 network_time = DateTime.ParseExact(todaysDates, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.AssumeUniversal);
             }
+            http_web_response.Close();
 
             return network_time;
         }

@@ -337,6 +337,7 @@ namespace Api
 
                         HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["BulkSmsUrl"] + "?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["loginid"].ToString() + " Your reference code - " + encrypt(dt2.Rows[0]["loginid"].ToString()) + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
                         HttpWebResponse Response = (HttpWebResponse)Restcall.GetResponse();
+                        Response.Close();
                         dt2.Dispose();
                     }
                     else
@@ -492,6 +493,7 @@ namespace Api
                                     string edr1 = objDut.GetScalar("select loginid  from member_master where regno="+edr.ToString()+" ").ToString();
                                     HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["BulkSmsUrl"] + "?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["mobile"].ToString() + " Your reference code - " + dt2.Rows[0]["randomid"].ToString() + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
                                     HttpWebResponse Response = (HttpWebResponse)Restcall.GetResponse();
+                                    Response.Close();
                                 }
                                 dt2.Dispose();
                             }
@@ -628,7 +630,7 @@ namespace Api
                                city = dr["cityname"].ToString(),
                                pincode = dr["pincode"].ToString(),
                                address = dr["address"].ToString(),
-                               scode = dr["Loginid"].ToString(),
+                               scode = dr["Scode"].ToString(),
                                nameappearoncheque = dr["nameappearoncheque"].ToString(),
                                accountno = dr["accountno"].ToString(),
                                ifsccode = dr["ifsccode"].ToString(),

@@ -20,12 +20,14 @@ namespace Api
             Thread.Sleep(Timeout.Infinite);
         }
 
-        // Mono's WCF writes a Task<T> result as the Task itself: describe the operation as returning T
-        // and let an invoker wait for the task.
         public static WebServiceHost CreateHost()
         {
             WebServiceHost host = new WebServiceHost(typeof(MemberService), new Uri(ConfigurationManager.AppSettings["BaseAddress"]));
+            // A new MemberService for each call, as .NET gives a binding without sessions; Mono would keep one.
+            host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.PerCall;
             ServiceEndpoint endpoint = host.AddServiceEndpoint(typeof(IMemberService), new WebHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact }, "");
+            // Mono's WCF writes a Task<T> result as the Task itself: describe the operation as returning T
+            // and let an invoker wait for the task.
             foreach (OperationDescription operation in endpoint.Contract.Operations)
             {
                 Type returned = operation.SyncMethod.ReturnType;
