@@ -3,7 +3,7 @@
 # ./run.sh start  the same setup, then start the service on http://localhost:8085/
 set -e
 cd "$(dirname "$0")"
-command -v mono >/dev/null || { apt-get update && apt-get install -y mono-complete; }
+command -v mono >/dev/null && command -v pg_ctlcluster >/dev/null || { apt-get update && apt-get install -y mono-complete postgresql; }
 pkill -f 'stubs/(SqlServer|Outside)/bin' || true
 pg_ctlcluster 15 main start 2>/dev/null || true
 su postgres -c "psql -qc \"alter user postgres password 'postgres'\""
@@ -15,7 +15,8 @@ dotnet stubs/Outside/bin/Debug/net10.0/Outside.dll > /tmp/outside.log 2>&1 &
 trap 'pkill -f "stubs/(SqlServer|Outside)/bin" || true' EXIT
 until (echo > /dev/tcp/127.0.0.1/1433) 2>/dev/null && (echo > /dev/tcp/127.0.0.1/8086) 2>/dev/null; do sleep 1; done
 case "$1" in
-  test) mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow ;;
+  test) packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+        mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow ;;
   start) mono src/bin/Debug/net48/Api.exe ;;
   *) echo "usage: ./run.sh test|start"; exit 2 ;;
 esac
