@@ -46,6 +46,21 @@ namespace Tests
         }
 
         [Fact]
+        public void RegistrationsWaitWhileUnderMaintenance()
+        {
+            Db.Scalar("update settings set limits=1 where caption='UnderMaintenance'");
+            try
+            {
+                Assert.Equal("System under maintenance", Post("RegOTP?mobile=" + Outside.NewMobile()));
+                Assert.Equal("System under maintenance", Post("customerReg?iCode=SA000003&fName=Ravi&mobile=" + Outside.NewMobile() + "&pass=p1&OTP=1&tpass=t1&apppass=a1"));
+            }
+            finally
+            {
+                Db.Scalar("update settings set limits=0 where caption='UnderMaintenance'");
+            }
+        }
+
+        [Fact]
         public void EmailCodeIsMailed()
         {
             string email = "reg" + Outside.NewMobile() + "@example.com";

@@ -44,7 +44,11 @@ namespace Tests
             Assert.Equal("45.00", (string)info["Total_Income"]);
             Assert.Equal("2", (string)info["Directmem"]);
             Assert.Contains(Service.Result(Service.Get("_getPayno")), p => (string)p["payid"] == "1");
-            Assert.Equal(JTokenType.Null, Service.Result(Service.Get("_PvBvdetails?mRegno=" + reg)).Type);
+            long open = Db.Id("select max(payid) from payout") + 1;
+            Db.Scalar("insert into member_payout (payid,regno,lpv,rpv,ppv,gpv) values (" + open + "," + reg + ",12.5,7,3,22)");
+            JToken pv = Service.Result(Service.Get("_PvBvdetails?mRegno=" + reg)).Single();
+            Assert.Equal("12.50", (string)pv["lPv"]);
+            Assert.Equal("22.00", (string)pv["gBv"]);
         }
     }
 }

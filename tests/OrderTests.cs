@@ -46,6 +46,9 @@ namespace Tests
             Assert.Equal("Order Cancelled", (string)Service.Result(Service.Call("PUT", "CancelOrder?mpoid=" + cash + "&reason=Changed%20mind")));
             Assert.Equal("Cancel", Status(m, cash));
             Assert.Equal("Order can not be cancelled", (string)Service.Result(Service.Call("PUT", "CancelOrder?mpoid=" + online + "&reason=Late")));
+
+            Assert.Null(Order(m, "COD", -1, 1, 300));
+            Assert.Equal(3L, Db.Id("select count(*) from product_order where regno=" + m.Regno));
         }
 
         [Fact]

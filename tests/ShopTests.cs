@@ -7,11 +7,11 @@ namespace Tests
     [Collection("service")]
     public class ShopTests
     {
-        private static string Register(string sponsor, string mobile, long category)
+        private static string Register(string sponsor, string mobile, long category, int share = 20)
         {
             return (string)Service.Result(Service.Call("POST", "ShopRegister?iCode=" + sponsor + "&Category=" + category + "&Subcategory=" + category + "&Shopid=SHOP" + mobile +
                 "&Shopname=Corner%20Store&pass=s1&Country=India&State=7&City=8&cpersonName=Ravi&address=Market%20Road&pincode=560001&Panno=ABCDE1234F&mobile=" + mobile +
-                "&emailid=shop@example.com&CPercent=5&fcomm=1&description=Groceries&BankName=SBI&Shairper=20&gstno=GST1"));
+                "&emailid=shop@example.com&CPercent=5&fcomm=1&description=Groceries&BankName=SBI&Shairper=" + share + "&gstno=GST1"));
         }
 
         [Fact]
@@ -42,6 +42,9 @@ namespace Tests
             Assert.Equal("MG Road", (string)Service.Result(Service.Get("_getgoogleaddess?Brid=" + brid)).Single()["geoaddress"]);
             Assert.Contains(Service.Result(Service.Get("_SuperPrimeVendor")), v => (string)v["Brid"] == brid);
             Assert.DoesNotContain(Service.Result(Service.Get("_primevendor")) ?? new JArray(), v => (string)v["Brid"] == brid);
+            string prime = Register(m.LoginId, Outside.NewMobile(), category, 10);
+            Assert.Contains(Service.Result(Service.Get("_primevendor")), v => (string)v["Brid"] == prime);
+            Assert.Contains(Service.Result(Service.Get("_primevendorLocationWise?latitude=12.97&longitude=77.59")), v => (string)v["Brid"] == prime);
             JToken near = Service.Result(Service.Get("_SuperPrimeVendorLocationWise?latitude=12.97&longitude=77.59")).First(v => (string)v["Brid"] == brid);
             Assert.Equal(0.0, (double)near["distance"]);
 
