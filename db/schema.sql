@@ -1237,8 +1237,7 @@ end $$;
 insert into settings (caption, limits, active, remark) values
     ('UnderMaintenance', 0, 1, '1 = registrations closed'),
     ('UPICharge',        0, 1, 'charge % on UPI payments'),
-    ('Non-UPICharge',    2, 1, 'charge % on other payments'),
-    ('ShippingCharge',   0, 1, 'ShippingCharge?caption=ShippingCharge');
+    ('Non-UPICharge',    2, 1, 'charge % on other payments');
 
 insert into state (sid, statename) values (7, 'Delhi'), (39, 'Uttar Pradesh');
 insert into city (cityid, cityname, sid) values (8, 'New Delhi', 7), (628, 'Noida', 39);

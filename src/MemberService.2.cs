@@ -349,8 +349,8 @@ namespace Api
                 cmd.Parameters.AddWithValue("@paymentmode", paymode);
                 if (paymode.ToString() == "Ewallet")
                 {
-                    double wtotalCredit = Convert.ToDouble(objDut.GetScalar("SELECT  Sum(credit) FROM   member_account WHERE  regno =" + Convert.ToInt64(mRegno).ToString() + " AND etype = 0 ").ToString());
-                    double wtotalDebit = Convert.ToDouble(objDut.GetScalar("SELECT  Sum(debit) FROM   member_account WHERE  regno = " + Convert.ToInt64(mRegno).ToString() + " AND etype = 0 ").ToString());
+                    double wtotalCredit = Convert.ToDouble(objDut.GetScalar("SELECT  isnull(Sum(credit),0) FROM   member_account WHERE  regno =" + Convert.ToInt64(mRegno).ToString() + " AND etype = 0 ").ToString());
+                    double wtotalDebit = Convert.ToDouble(objDut.GetScalar("SELECT  isnull(Sum(debit),0) FROM   member_account WHERE  regno = " + Convert.ToInt64(mRegno).ToString() + " AND etype = 0 ").ToString());
                     double Wbalance = wtotalCredit - wtotalDebit;
 
                     if (Wbalance < Convert.ToDouble(Totalamount))

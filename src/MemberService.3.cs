@@ -125,7 +125,7 @@ namespace Api
             cmd.Connection = con;
             cmd.CommandText = "update epin_master set TransferedTo=" + Convert.ToInt64(ToReg).ToString() + " where epinid=" + EpinID.ToString();
             cmd.CommandType = System.Data.CommandType.Text;
-            if (!(Convert.ToInt64(ToReg) < 0))
+            if (!(Convert.ToInt64(ToReg) <= 0))
             {
                 cmd.Parameters.AddWithValue("@transto", ToReg);
             }
@@ -458,7 +458,7 @@ namespace Api
         }
         public List<_BrandWise> getBrandWise(int pbid,int mCatid)
         {
-            System.Data.DataTable dt = objDut.GetDataTable("select pm.pid,pm.pName,pm.pPrice,isnull(pmi.imagepath,'http://shop.example/images/no_img.png')as imagepath from pm_Product_master pm,pm_product_image pmi where pm.pbid=pmi.pid and pmi.defaultimage=1 and pm.subCatid in(select subcatid from pm_Product_SubCategory where catid=" + Convert.ToInt32(mCatid.ToString()).ToString() + ")  order by pm.pid desc");
+            System.Data.DataTable dt = objDut.GetDataTable("select pm.pid,pm.pName,pm.pPrice,isnull(pmi.imagepath,'http://shop.example/images/no_img.png')as imagepath from pm_Product_master pm,pm_product_image pmi where pm.pid=pmi.pid and pm.pbid=" + pbid + " and pmi.defaultimage=1 and pm.subCatid in(select subcatid from pm_Product_SubCategory where catid=" + Convert.ToInt32(mCatid.ToString()).ToString() + ")  order by pm.pid desc");
             if (dt.Rows.Count > 0)
                 {
                     var user = from dr in dt.AsEnumerable()

@@ -38,7 +38,8 @@ namespace Tests
             Assert.Equal("http://img/ls1.png", (string)Service.Result(Service.Get("ProductImages?pid=" + pid)).Single()["url"]);
             Assert.Equal("800.00", (string)Service.Result(Service.Get("_productptype?mCatid=" + cat + "&pType=1")).Single()["Mrp"]);
             Assert.Equal("Weave", (string)Service.Result(Service.Get("_Brand?mCatid=" + menu)).Single()["IpbName"]);
-            Service.Get("_BrandWise?pbid=" + brand + "&mCatid=" + cat);
+            Assert.Equal("http://img/ls1.png", (string)Service.Result(Service.Get("_BrandWise?pbid=" + brand + "&mCatid=" + cat)).Single()["pImgUrl"]);
+            Assert.Equal(JTokenType.Null, Service.Result(Service.Get("_BrandWise?pbid=" + (brand + 1) + "&mCatid=" + cat)).Type);
 
             JToken wise = Service.Result(Service.Get("_subCategoryWise?type=" + sub + "&name=Linen")).Single();
             Assert.Equal("Weave", (string)wise["brand"]);

@@ -29,6 +29,7 @@ namespace Tests
 
             string transfer = "TransEpinNumber?fromReg=" + buyer.Regno + "&epinNumber=" + pin + "&Tologinid=";
             Assert.Equal("Invalid Epin Number Transfered !!", (string)Service.Result(Service.Call("POST", transfer + buyer.LoginId)));
+            Assert.Equal("Epin Cant't Transfer!", (string)Service.Result(Service.Call("POST", transfer + "NOBODY")));
             Assert.Equal("Epin has been transfered successfully!!", (string)Service.Result(Service.Call("POST", transfer + friend.LoginId)));
             Assert.Equal("Invalid Epin Number Transfered !!", (string)Service.Result(Service.Call("POST", transfer + friend.LoginId)));
             Assert.Single(Service.Result(Service.Get("_AvailableEpin?mRegno=" + buyer.Regno + "&etype=1")));

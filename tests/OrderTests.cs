@@ -26,6 +26,7 @@ namespace Tests
         {
             Member m = Outside.Register();
             long pid = Db.Product("Kettle", 300, 25);
+            Assert.Equal("Insufficient Balance in your Ewallet", Order(m, "Ewallet", pid, 2, 300));
             Db.Credit(m.Regno, 100, 0);
             Assert.Equal("Insufficient Balance in your Ewallet", Order(m, "Ewallet", pid, 2, 300));
             Db.Credit(m.Regno, 900, 0);
