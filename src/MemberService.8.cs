@@ -12,21 +12,7 @@ namespace Api
         public List<_product> AllProductList()
         {
             DataTable dt = objDut.GetDataTable("select pm.* from pm_product_master pm where pm.pactive=1 and pm.pstatus=1 order by pm.pid");
-            if (dt.Rows.Count > 0)
-            {
-                var List = from dr in dt.AsEnumerable()
-                           select new _product()
-                           {
-                               pid = dr["pid"].ToString(),
-                               pName = dr["pName"].ToString(),
-                               Mrp = String.Format("{0:f}", Convert.ToDouble(dr["pmrp"].ToString())),
-                               pPrice = String.Format("{0:f}", Convert.ToDouble(dr["pPrice"].ToString())),
-                               disc = (Convert.ToDouble(dr["pmrp"].ToString())) - (Convert.ToDouble(dr["pPrice"].ToString())),
-                           };
-                return List.ToList<_product>();
-            }
-            else
-                return null;
+            return ProductList(dt);
         }
 
         public List<_subCategory> _subCategory(int subCatid)

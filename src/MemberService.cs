@@ -178,6 +178,11 @@ namespace Api
             DataTable dt = GetParamTable("select pm.* from pm_product_master pm  where " +
             " pm.pactive=1 and pm.pstatus=1 and subcatid in(select subcatid from pm_Product_SubCategory where catid=@catid)",
                 new SqlParameter("@catid", mCatid));
+            return ProductList(dt);
+        }
+
+        private static List<_product> ProductList(DataTable dt)
+        {
             if (dt.Rows.Count > 0)
             {
                 var List = from dr in dt.AsEnumerable()

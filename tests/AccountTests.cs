@@ -17,7 +17,7 @@ namespace Tests
         {
             string mobile = Outside.NewMobile();
             Assert.Equal("OTP SENT", Post("RegOTP?mobile=" + mobile));
-            string code = Outside.LastTextTo(mobile).Split(' ').First(w => w.Length > 0 && w.All(char.IsDigit));
+            string code = Outside.LastCodeTo(mobile);
             Assert.Equal("Varified", (string)Service.Result(Service.Get("varifyotp?otp=" + code + "&mobile=" + mobile)));
             Assert.Equal("Wrong OTP", (string)Service.Result(Service.Get("varifyotp?otp=" + code + "1&mobile=" + mobile)));
             Assert.Equal("Mobile Invalid Otp!", Post("customerReg?iCode=SA000003&fName=Ravi&mobile=" + mobile + "&pass=p1&OTP=" + code + "9&tpass=t1&apppass=a1"));
@@ -87,7 +87,7 @@ namespace Tests
         {
             Member m = Outside.Register();
             Assert.Equal("OTP SENT", Post("sendotp?mobile=" + m.Mobile));
-            string code = Outside.LastTextTo(m.Mobile).Split(' ').First(w => w.Length > 0 && w.All(char.IsDigit));
+            string code = Outside.LastCodeTo(m.Mobile);
             Assert.Equal("Invalid OTP", Post("forgetpasswordOPT?mobile=" + m.Mobile + "&otp=0&changPass=new@2"));
             Assert.Equal("Password Updated", Post("forgetpasswordOPT?mobile=" + m.Mobile + "&otp=" + code + "&changPass=new@2"));
             Assert.NotEqual(JTokenType.Null, Service.Result(Service.Get("_login?uid=" + m.Mobile + "&Pas=new@2")).Type);

@@ -60,6 +60,12 @@ namespace Tests
             return (string)Records().Last(r => (string)r["to"] == to)["text"];
         }
 
+        // The code in the last SMS to that mobile.
+        public static string LastCodeTo(string to)
+        {
+            return LastTextTo(to).Split(' ').First(w => w.Length > 0 && w.All(char.IsDigit));
+        }
+
         public static string NewMobile()
         {
             lock (random)
@@ -71,7 +77,7 @@ namespace Tests
         {
             Member m = new Member { Mobile = NewMobile() };
             Assert.Equal("OTP SENT", (string)Service.Result(Service.Call("POST", "RegOTP?mobile=" + m.Mobile)));
-            string code = new string(LastTextTo(m.Mobile).Split(' ').First(w => w.All(char.IsDigit) && w.Length > 0).ToArray());
+            string code = LastCodeTo(m.Mobile);
             m.LoginId = (string)Service.Result(Service.Call("POST", "customerReg?iCode=" + sponsor + "&fName=Asha&mobile=" + m.Mobile +
                 "&pass=" + m.Pass + "&OTP=" + code + "&tpass=" + m.TPass + "&apppass=" + m.AppPass));
             m.Regno = Db.Id("select regno from member_master where loginid='" + m.LoginId + "'");

@@ -1,7 +1,5 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.ServiceModel.Web;
 using Api;
@@ -36,7 +34,6 @@ namespace Tests
     public static class Service
     {
         private static readonly HttpClient client = new HttpClient { BaseAddress = new Uri("http://localhost:8085/") };
-        private static readonly Random random = new Random();
 
         public static JToken Call(string method, string path, string body = null)
         {
