@@ -894,9 +894,8 @@ $$;
 -- Orders (InsertProductdetails)
 ------------------------------------------------------------------------------------------------
 -- Creates the order (status as given, 0) and returns its mpoid; 0 when the member is unknown or an
--- Ewallet order exceeds the E-wallet balance.  The caller names the mode only indirectly: @refno is
--- added twice for Ewallet/Online (first the mode, then ''), Online adds @stype 1, the other modes add
--- @paymentmode.  An Ewallet order is paid here: a debit in member_account (etype 0).
+-- Ewallet order exceeds the E-wallet balance.  The caller names the mode in @paymentmode (Online also
+-- adds @stype 1).  An Ewallet order is paid here: a debit in member_account (etype 0).
 create function sp_insertorder(
     regno bigint default null, orderno bigint default null, orderdate text default null,
     totalamount numeric default null, voucheramount numeric default null,
@@ -1006,7 +1005,7 @@ begin
     intresult := v_mid;
 end $$;
 
--- Confirms an order (status as given, 1).  Idempotent: the caller runs it twice in a row.
+-- Confirms an order (status as given, 1).
 -- Returns the mpoid, 0 when there is no such order.
 create function sp_updateorder(
     mpoid bigint default null, status int default null, adid bigint default null,

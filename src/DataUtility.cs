@@ -119,125 +119,173 @@ namespace Api
             public int ExecuteSql(string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 14400;
-                int intCount = _mDataCom.ExecuteNonQuery();
-                this.CloseConnection();
-                this.DisposeConnection();
-                return intCount;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 14400;
+                    int intCount = _mDataCom.ExecuteNonQuery();
+                    return intCount;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public int ExecuteSql(SqlParameter[] arrParam, string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    int intCount = _mDataCom.ExecuteNonQuery();
+                    return intCount;
                 }
-                int intCount = _mDataCom.ExecuteNonQuery();
-                this.CloseConnection();
-                this.DisposeConnection();
-                return intCount;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
             public int ExecuteSqlSP(SqlParameter[] arrParam, string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 300;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    _mDataCom.ExecuteNonQuery();
+                    int intResult = int.Parse(_mDataCom.Parameters["@intResult"].Value.ToString());
+                    return intResult;
                 }
-                _mDataCom.ExecuteNonQuery();
-                int intResult = int.Parse(_mDataCom.Parameters["@intResult"].Value.ToString());
-                this.CloseConnection();
-                this.DisposeConnection();
-                return intResult;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public object GetScalar(string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                object Obj = _mDataCom.ExecuteScalar();
-                this.CloseConnection();
-                this.DisposeConnection();
-                return Obj;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    object Obj = _mDataCom.ExecuteScalar();
+                    return Obj;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataTable GetDataTable(string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 14400;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 14400;
 
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataTable = new DataTable();
-                _mDa.Fill(_DataTable);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataTable;
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataTable = new DataTable();
+                    _mDa.Fill(_DataTable);
+                    return _DataTable;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataTable GetDataTable(SqlParameter[] arrParam, string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 0;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 0;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataTable = new DataTable();
+                    _mDa.Fill(_DataTable);
+                    return _DataTable;
                 }
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataTable = new DataTable();
-                _mDa.Fill(_DataTable);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataTable;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataTable GetDataTableSP(SqlParameter[] arrParam, string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 300;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataTable = new DataTable();
+                    _mDa.Fill(_DataTable);
+                    return _DataTable;
                 }
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataTable = new DataTable();
-                _mDa.Fill(_DataTable);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataTable;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
             public DataTable GetDataTableSP(string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 300;
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataTable = new DataTable();
-                _mDa.Fill(_DataTable);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataTable;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 300;
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataTable = new DataTable();
+                    _mDa.Fill(_DataTable);
+                    return _DataTable;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
 
@@ -245,70 +293,94 @@ namespace Api
             public DataSet GetDataSet(string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataSet = new DataSet();
-                this._mDa.Fill(_DataSet);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataSet;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataSet = new DataSet();
+                    this._mDa.Fill(_DataSet);
+                    return _DataSet;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataSet GetDataSet(SqlParameter[] arrParam, string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
-                }
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataSet = new DataSet();
-                this._mDa.Fill(_DataSet);
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataSet = new DataSet();
+                    this._mDa.Fill(_DataSet);
 
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataSet;
+                    return _DataSet;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataSet GetDataSetSP(string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 300;
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataSet = new DataSet();
-                this._mDa.Fill(_DataSet);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataSet;
+                try
+                {
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 300;
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataSet = new DataSet();
+                    this._mDa.Fill(_DataSet);
+                    return _DataSet;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataSet GetDataSetSP(SqlParameter[] arrParam, string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 300;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataSet = new DataSet();
+                    this._mDa.Fill(_DataSet);
+                    return _DataSet;
                 }
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataSet = new DataSet();
-                this._mDa.Fill(_DataSet);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataSet;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
 
@@ -372,63 +444,97 @@ namespace Api
             public object GetScaler(SqlParameter[] arrParam, string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.Parameters.Clear();
-                this._mDataCom.CommandType = CommandType.Text;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                this._mDataCom.Parameters.Add(arrParam[0]);
-                object Obj = _mDataCom.ExecuteScalar();
-                return Obj;
+                try
+                {
+                    this._mDataCom.Parameters.Clear();
+                    this._mDataCom.CommandType = CommandType.Text;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    object Obj = _mDataCom.ExecuteScalar();
+                    return Obj;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public object GetScalerSP(SqlParameter[] arrParam, string strSql)
             {
                 this.OpenConnection();
-                this._mDataCom.Parameters.Clear();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSql;
-                this._mDataCom.CommandTimeout = 300;
-                this._mDataCom.Parameters.Add(arrParam[0]);
-                object Obj = _mDataCom.ExecuteScalar();
-                return Obj;
+                try
+                {
+                    this._mDataCom.Parameters.Clear();
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSql;
+                    this._mDataCom.CommandTimeout = 300;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    object Obj = _mDataCom.ExecuteScalar();
+                    return Obj;
+                }
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public DataTable GetMaster(SqlParameter[] arrParam)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = "USP_GetMaster";
-                this._mDataCom.CommandTimeout = 18000;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = "USP_GetMaster";
+                    this._mDataCom.CommandTimeout = 18000;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    this._mDa = new SqlDataAdapter();
+                    this._mDa.SelectCommand = _mDataCom;
+                    _DataTable = new DataTable();
+                    _mDa.Fill(_DataTable);
+                    return _DataTable;
                 }
-                this._mDa = new SqlDataAdapter();
-                this._mDa.SelectCommand = _mDataCom;
-                _DataTable = new DataTable();
-                _mDa.Fill(_DataTable);
-                this.CloseConnection();
-                this.DisposeConnection();
-                return _DataTable;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
 
             public string ExecuteSqlSPS(SqlParameter[] arrParam, string strSPName)
             {
                 this.OpenConnection();
-                this._mDataCom.CommandType = CommandType.StoredProcedure;
-                this._mDataCom.CommandText = strSPName;
-                this._mDataCom.CommandTimeout = 600;
-                string strResult;
-                for (int X = 0; X < arrParam.Length; X++)
+                try
                 {
-                    _mDataCom.Parameters.Add(arrParam[X]);
+                    this._mDataCom.CommandType = CommandType.StoredProcedure;
+                    this._mDataCom.CommandText = strSPName;
+                    this._mDataCom.CommandTimeout = 600;
+                    string strResult;
+                    for (int X = 0; X < arrParam.Length; X++)
+                    {
+                        _mDataCom.Parameters.Add(arrParam[X]);
+                    }
+                    _mDataCom.ExecuteNonQuery();
+                    strResult=(_mDataCom.Parameters["@strResult"].Value.ToString());
+                    return strResult;
                 }
-                _mDataCom.ExecuteNonQuery();
-                strResult=(_mDataCom.Parameters["@strResult"].Value.ToString());
-                this.CloseConnection();
-                this.DisposeConnection();
-                return strResult;
+                finally
+                {
+                    this.CloseConnection();
+                    this.DisposeConnection();
+                }
             }
 
             public long GetRegistrationNo(string strValue)

@@ -252,10 +252,17 @@ namespace Api
             value.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(value);
             con.Open();
-            SqlDataReader sdr = cmd.ExecuteReader();
-            decimal res = decimal.Truncate(Convert.ToDecimal(value.Value.ToString()) * 100) / 100;
-            con.Close();
-            return res;
+            try
+            {
+                SqlDataReader sdr = cmd.ExecuteReader();
+                sdr.Close();
+                decimal res = decimal.Truncate(Convert.ToDecimal(value.Value.ToString()) * 100) / 100;
+                return res;
+            }
+            finally
+            {
+                con.Close();
+            }
         }
         #endregion
         #region ACCOUNT STATEMENT
@@ -309,8 +316,10 @@ namespace Api
                 SqlCommand cmd = new SqlCommand();
                 SqlCommand cmd_det = new SqlCommand();
                 SqlCommand CMD2 = new SqlCommand();
+                con.Open();
+                Trans = con.BeginTransaction();
                 //*********** Creating Order Number**********
-                OrderNo = Convert.ToInt64(objDut.GetScalar("Select top 1 isnull(orderNo,0) from Product_Order order by mpoid desc"));
+                OrderNo = Convert.ToInt64(new SqlCommand("Select top 1 isnull(orderNo,0) from Product_Order with (updlock, holdlock) order by mpoid desc", con, Trans).ExecuteScalar());
                 if (OrderNo == 0)
                 {
                     OrderNo = 1000;
@@ -324,8 +333,6 @@ namespace Api
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Connection = con;
 
-                con.Open();
-                Trans = con.BeginTransaction();
                 cmd.Transaction = Trans;
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@regno", mRegno);
@@ -423,7 +430,7 @@ namespace Api
                     foreach (_insertProduct item in orderArray)
                     {
                         int pPId = item.pId;
-                        string pPrice = item.pPrice.ToString();
+                        string pPrice = objDut.GetScalar("select isnull(pprice,0) from pm_product_master where pid=" + Convert.ToInt64(pPId.ToString()).ToString()).ToString();
                         string pQty = item.qty.ToString();
                         if (Convert.ToInt32(pQty.ToString()) != 0)
                         {
@@ -462,6 +469,7 @@ namespace Api
                             {
                                 Trans.Rollback();
                                 con.Close();
+                                return strResult;
                             }
 
                         }
@@ -491,11 +499,11 @@ namespace Api
                         sdr = CMD2.ExecuteReader();
                         sdr.Close();
                         IntRes = Convert.ToInt32(intResult2.Value);
-                        IntRes = CMD2.ExecuteNonQuery();
                         if (IntRes == 0)
                         {
                             Trans.Rollback();
                             con.Close();
+                            return strResult;
                         }
                     }
                     if (res != 0)
@@ -522,10 +530,12 @@ namespace Api
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                Trans.Rollback();
+                if (Trans != null && Trans.Connection != null)
+                    Trans.Rollback();
                 con.Close();
+                strResult = ex.Message;
             }
 
             finally

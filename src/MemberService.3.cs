@@ -177,6 +177,7 @@ namespace Api
                
                 msg = "Some Error!!";
             }
+            con.Close();
             return msg;
         }
 
@@ -333,6 +334,7 @@ namespace Api
             sdr = sscmd.ExecuteReader();
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Load(sdr);
+            con.Close();
             if (dt.Rows.Count > 0)
             {
                 var user = from dr in dt.AsEnumerable()
@@ -390,6 +392,7 @@ namespace Api
             sdr = sscmd.ExecuteReader();
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Load(sdr);
+            con.Close();
             if (dt.Rows.Count > 0)
             {
                 var user = from dr in dt.AsEnumerable()

@@ -82,9 +82,9 @@ namespace Api
                         p[6] = new SqlParameter("@dob", SqlDbType.DateTime, 8);
                         p[6].Value = Convert.ToDateTime(dt);
                         p[7] = new SqlParameter("@state", SqlDbType.Int, 4);
-                        p[7].Value = 39;
+                        p[7].Value = State;
                         p[8] = new SqlParameter("@city", SqlDbType.Int, 4);
-                        p[8].Value = 628;
+                        p[8].Value = City;
                         p[9] = new SqlParameter("@address", SqlDbType.VarChar, 100);
                         p[9].Value = address.ToString();
                         p[10] = new SqlParameter("@pinCode", SqlDbType.VarChar, 6);
@@ -135,8 +135,7 @@ namespace Api
                         int b = objDut.ExecuteSqlSP(p, sp);
                         if (b > 0)
                         {
-                            string m = objDut.GetScalar("select max(regno)as RegMax from member_master")
-                                .ToString();
+                            string m = b.ToString();
                             DataTable d1 = objDut.GetDataTable(
                                 "select regno,loginid,firstPassword,fname,mobile,emailid,regdate from member_master where regno=" +
                                 Convert.ToInt64(m));
@@ -248,12 +247,19 @@ namespace Api
             prmReply.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(prmReply);
             cn.Open();
-            SqlDataReader dr = cmd.ExecuteReader();
+            try
+            {
+                SqlDataReader dr = cmd.ExecuteReader();
+                dr.Close();
 
-            decimal s = Convert.ToDecimal(prmReply.Value.ToString());
-            cn.Close();
+                decimal s = Convert.ToDecimal(prmReply.Value.ToString());
 
-            return s;
+                return s;
+            }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         public List<sponsorlist> Getsponsorlist(string mregno)
@@ -339,8 +345,8 @@ namespace Api
             string TotalLeftDirectPaid = objDut.GetScalar("SELECT Count(*) FROM   member_master M,recharge_transaction r WHERE  m.regno = r.regno and M.introside = 'L' AND (r.rkpv > 0) AND M.introregno = " + Convert.ToInt64(mRegno)).ToString();
             string TotalRightDirectPaid = objDut.GetScalar("SELECT Count(*) FROM   member_master M,recharge_transaction r WHERE  m.regno = r.regno and M.introside = 'R' AND (r.rkpv > 0) AND M.introregno = " + Convert.ToInt64(mRegno)).ToString();
             string TotalDirectPaid = objDut.GetScalar("SELECT Count(*) FROM   member_master M,recharge_transaction r WHERE  m.regno = r.regno AND (r.rkpv > 0) AND M.introregno = " + Convert.ToInt64(mRegno)).ToString();
-            string TotalLeftBV = String.Format("{0:#}", Convert.ToDecimal(objDut.GetScalar("select isnull(sum(po.totalbv),0) From member_master M1,product_order po where po.regno=m1.regno and m1.regno in(select regno from member_spillgen where spillgencode like '/%" + EscapeSqlLiteral(mRegno) + "%/' and treecode=1) and po.totalbv>0 and M1.parentsideb='L' ")));
-            string TotalRightBV = String.Format("{0:#}", Convert.ToDecimal(objDut.GetScalar("select isnull(sum(po.totalbv),0) From member_master M1,product_order po where po.regno=m1.regno and m1.regno in(select regno from member_spillgen where spillgencode like '/%" + EscapeSqlLiteral(mRegno) + "%/' and treecode=1) and po.totalbv>0 and M1.parentsideb='R' ")));
+            string TotalLeftBV = String.Format("{0:#}", Convert.ToDecimal(objDut.GetScalar("select isnull(sum(po.totalbv),0) From member_master M1,product_order po where po.regno=m1.regno and m1.regno in(select regno from member_spillgen where spillgencode like '%/" + EscapeSqlLiteral(mRegno) + "/%' and treecode=1) and po.totalbv>0 and M1.parentsideb='L' ")));
+            string TotalRightBV = String.Format("{0:#}", Convert.ToDecimal(objDut.GetScalar("select isnull(sum(po.totalbv),0) From member_master M1,product_order po where po.regno=m1.regno and m1.regno in(select regno from member_spillgen where spillgencode like '%/" + EscapeSqlLiteral(mRegno) + "/%' and treecode=1) and po.totalbv>0 and M1.parentsideb='R' ")));
 
             DataTable d = objDut.GetDataTable("Select isnull(GPV,0) as GPV From Member_Performance where regno=" + Convert.ToInt64(mRegno.ToString()));
             if (d.Rows.Count > 0)
@@ -430,7 +436,7 @@ namespace Api
                 pEpinRequest[9].Direction = ParameterDirection.Output;
                 int a = objDut.ExecuteSqlSP(pEpinRequest, spEpinRequest);
                 msg = "Epin Requested Successfully ";
-                msg = msg + "And your Request No is " + objDut.GetScalar("Select tno from epin_request where reqid=(Select max(reqid) from epin_request)").ToString();
+                msg = msg + "And your Request No is " + objDut.GetScalar("Select tno from epin_request where reqid=" + a).ToString();
                 msg = msg + "Please quote this no in your future communication.";
             }
             catch (Exception e)

@@ -271,6 +271,7 @@ namespace Api
                 sdr = cmd.ExecuteReader();
                 sdr.Close();
                 int result = Convert.ToInt32(output.Value);
+                con.Close();
                 if (result > 0)
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -287,11 +288,13 @@ namespace Api
                                 Console.WriteLine(strResponse);
                             }
                         }
+                        strMessage = "OTP SENT";
                     }
                     catch (WebException webEx)
                     {
                         // Handle the WebException
                         Console.WriteLine("WebException occurred: " + webEx.Message);
+                        strMessage = " Some error";
 
                         // Optionally, check the status code of the response
                         if (webEx.Status == WebExceptionStatus.ProtocolError)
@@ -304,8 +307,8 @@ namespace Api
                     {
                         // Handle other exceptions
                         Console.WriteLine("Exception occurred: " + ex.Message);
+                        strMessage = " Some error";
                     }
-                    strMessage = "OTP SENT";
                 }
                 else
                 {
@@ -342,10 +345,13 @@ namespace Api
                 sdr = cmd.ExecuteReader();
                 sdr.Close();
                 int result = Convert.ToInt32(output.Value);
+                con.Close();
                 if (result > 0)
                 {
-                    SendMail(result, email);
-                    strMessage = "OTP SENT";
+                    if (SendMail(result, email))
+                        strMessage = "OTP SENT";
+                    else
+                        strMessage = " Some error";
                 }
                 else
                 {
@@ -361,7 +367,7 @@ namespace Api
 
 
 
-        private void SendMail(long otpresult, string email)
+        private bool SendMail(long otpresult, string email)
         {
             string MyEmailAddress = "noreply@bratebex.example";
             string Mypwd = "YOUR_SMTP_PASSWORD";
@@ -393,11 +399,13 @@ namespace Api
             try
             {
                 sc.Send(mail);
+                return true;
             }
             catch (Exception ex)
             {
 
                 string mess = "Error: " + ex.Message;
+                return false;
             }
         }
         public string varifytpass(string regno, string tpass)

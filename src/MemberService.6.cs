@@ -32,7 +32,7 @@ namespace Api
         public List<_CouponDeatils> _Coupon_Deatils()
 
         {
-            DataTable dtcoupon = objDut.GetDataTable("select (mm.fname+''+mm.lname)as name ,cd.Coupon_Number,cd.Coupon_Price,cd.Credit_date,(case When cd.status = 1 THEN 'CouponSuccess'WHEN cd.status = 0 THEN 'CouponPending' end) as status from member_master mm,Coupon_Deatils cd where  mm.regno = cd.regno");
+            DataTable dtcoupon = objDut.GetDataTable("select (mm.fname+' '+mm.lname)as name ,cd.Coupon_Number,cd.Coupon_Price,cd.Credit_date,(case When cd.status = 1 THEN 'CouponSuccess'WHEN cd.status = 0 THEN 'CouponPending' end) as status from member_master mm,Coupon_Deatils cd where  mm.regno = cd.regno");
             if (dtcoupon.Rows.Count > 0)
 
             {
@@ -110,7 +110,15 @@ namespace Api
 
             cmd.Connection = con;
             con.Open();
-            int result = cmd.ExecuteNonQuery();
+            int result;
+            try
+            {
+                result = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             if (result > 0)
             {
                 res = "Add successfully!!";
@@ -153,7 +161,7 @@ namespace Api
             string strResult = null;
             try
             {
-                string sql = "update card_master set status='" + SqlLiteral(status) + "', orderid='" + SqlLiteral(orderid) + "' where refreneceId='" + SqlLiteral(refreneceId) + "' and userid='" + SqlLiteral(userid) + "'";
+                string sql = "update card_master set status='" + SqlLiteral(status) + "', orderid='" + SqlLiteral(orderid) + "' where refreneceId='" + SqlLiteral(refreneceId) + "' and userid='" + SqlLiteral(userid) + "' and status<>1";
                 int result = objDut.ExecuteSql(sql);
                 if (result > 0)
                 {
@@ -197,8 +205,9 @@ namespace Api
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                strResult = ex.Message;
             }
             return strResult;
         }

@@ -234,19 +234,19 @@ namespace Api
                 arrParam[4].Value = fatherName;
                 arrParam[5] = new SqlParameter("@gender", SqlDbType.Bit, 1);
                 
-                arrParam[5].Value = 1;
+                arrParam[5].Value = Convert.ToInt16(gender) == 0 ? 0 : 1;
 
    
                 arrParam[6] = new SqlParameter("@dob", SqlDbType.DateTime, 8);
                 arrParam[6].Value = dob;
                 arrParam[7] = new SqlParameter("@state", SqlDbType.Int, 4);
-                arrParam[7].Value = 7;
+                arrParam[7].Value = State;
                 arrParam[8] = new SqlParameter("@city", SqlDbType.Int, 4);
-                    arrParam[8].Value = 8;
+                    arrParam[8].Value = City;
                 arrParam[9] = new SqlParameter("@address", SqlDbType.VarChar, 100);
-                    arrParam[9].Value = "N/A";
+                    arrParam[9].Value = address;
                 arrParam[10] = new SqlParameter("@pinCode", SqlDbType.VarChar, 6);
-                    arrParam[10].Value = "";
+                    arrParam[10].Value = pincode;
 
                     arrParam[11] = new SqlParameter("@phone", SqlDbType.VarChar, 50);
 
@@ -333,7 +333,7 @@ namespace Api
                 int result = objDut.ExecuteSqlSP(arrParam, fn);
                 if (result > 0)
                 {
-                    string RegNo = objDut.GetScalar("select max(regno)as RegMax from member_master").ToString();
+                    string RegNo = result.ToString();
 
                     DataTable dt2 = objDut.GetDataTable("select regno,loginid,firstPassword,fname,mobile,emailid,regdate from member_master where regno=" + Convert.ToInt64(RegNo) + "");
                     if (dt2.Rows.Count > 0)
@@ -488,7 +488,7 @@ namespace Api
                             int result = objDut.ExecuteSqlSP(arrParam, fn);
                             if (result > 0)
                             {
-                                string RegNo = objDut.GetScalar("select max(regno)as RegMax from member_master").ToString();
+                                string RegNo = result.ToString();
                                 int result1 = ExecuteParamSql("update member_login set EPASSWORD=@tpass,APPPASS=@apppass where REGNO=" + Convert.ToInt64(RegNo) + " ", new SqlParameter("@tpass", tpass), new SqlParameter("@apppass", apppass));
                                 DataTable dt2 = objDut.GetDataTable("select regno,loginid,randomid,firstPassword,fname,mobile,emailid,regdate,introRegNo from member_master where regno=" + Convert.ToInt64(RegNo) + "");
                                 if (dt2.Rows.Count > 0)
@@ -543,7 +543,7 @@ namespace Api
                                pmrp = String.Format("{0:#}", Convert.ToDouble(dr["pmrp"].ToString())),
                                disc = (Convert.ToDouble(dr["pmrp"].ToString())) - (Convert.ToDouble(dr["pprice"].ToString())),
                                pImgUrl = dr["imagepath"].ToString(),
-                               BV = String.Format("{0:#}", Convert.ToDouble(dr["pmrp"].ToString())),
+                               BV = String.Format("{0:#}", Convert.ToDouble(dr["pBv"].ToString())),
                                different = (Convert.ToDouble(dr["pmrp"].ToString())) - (Convert.ToDouble(dr["pprice"].ToString())),
                                off = String.Format("{0:0.##}", (((Convert.ToDouble(dr["pmrp"].ToString())) - (Convert.ToDouble(dr["pprice"].ToString()))) * 100.0) / (Convert.ToDouble(dr["pmrp"].ToString()))),
                            };
@@ -571,6 +571,7 @@ namespace Api
             CMD.Connection = con;
             con.Open();
             int res = CMD.ExecuteNonQuery();
+            con.Close();
             if (res > 0)
                 Str = "Add successfully!!";
             else
@@ -599,6 +600,7 @@ namespace Api
             CMD.Connection = con;
             con.Open();
             int res = CMD.ExecuteNonQuery();
+            con.Close();
             if (res > 0)
                 Str = "Add successfully!!";
             else

@@ -23,16 +23,22 @@ namespace Api
             outpara.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(outpara);
             con.Open();
-            // A reader is used only to run the procedure.
-            SqlDataReader dr = cmd.ExecuteReader();
-            // Output parameter values are filled in only once the reader is closed, so this must
-            // come before outpara.Value is read.
-            dr.Close();
-            // If the procedure leaves the output as DBNull, the empty text makes Convert.ToInt64
-            // throw a FormatException.
-            long otp = Convert.ToInt64(outpara.Value.ToString());
-            con.Close();
-            return otp;
+            try
+            {
+                // A reader is used only to run the procedure.
+                SqlDataReader dr = cmd.ExecuteReader();
+                // Output parameter values are filled in only once the reader is closed, so this must
+                // come before outpara.Value is read.
+                dr.Close();
+                // If the procedure leaves the output as DBNull, the empty text makes Convert.ToInt64
+                // throw a FormatException.
+                long otp = Convert.ToInt64(outpara.Value.ToString());
+                return otp;
+            }
+            finally
+            {
+                con.Close();
+            }
 
         }
     }

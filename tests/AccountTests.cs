@@ -33,15 +33,20 @@ namespace Tests
         public void UserRegAndMemRegPlaceMembers()
         {
             string mobile = Outside.NewMobile();
-            string reply = Post("UserReg?gender=1&side=L&iCode=SA000003&fatherName=Om&fName=Kiran&address=Here&pincode=110001&State=7&City=8&mobile=" + mobile + "&emailid=k@example.com&pass=up1&register=1&dob=01/02/1990");
-            Assert.StartsWith("Uid :SA", reply);
-            Assert.EndsWith("/Pass :up1", reply);
+            // a member registered by someone else meanwhile, with a higher regno
+            Db.Scalar("insert into member_master (regno,loginid,mobile) select 900000,'LATE900000','9000000000' where not exists (select 1 from member_master where regno=900000)");
+            string reply = Post("UserReg?gender=0&side=L&iCode=SA000003&fatherName=Om&fName=Kiran&address=Here&pincode=110001&State=39&City=628&mobile=" + mobile + "&emailid=k@example.com&pass=up1&register=1&dob=01/02/1990");
+            Assert.Equal("Uid :" + Db.Scalar("select loginid from member_master where mobile='" + mobile + "'") + "/Pass :up1", reply);
+            Assert.Equal("0|39|628|Here|110001", Db.Scalar("select cast(gender as varchar)+'|'+cast(sid as varchar)+'|'+cast(cityid as varchar)+'|'+address+'|'+pincode from member_master where mobile='" + mobile + "'"));
             Assert.Contains("Welcome to ShopApp", Outside.LastTextTo(mobile));
             Assert.Equal("Mobile No Already Exist !!", Post("UserReg?gender=1&side=L&iCode=SA000003&fatherName=Om&fName=Kiran&address=Here&pincode=110001&State=7&City=8&mobile=" + mobile + "&emailid=&pass=up1&register=1&dob=01/02/1990"));
 
             string other = Outside.NewMobile();
-            string[] created = Post("memReg?gender=0&iCode=SA000003&fName=Meera&address=There&pincode=201301&State=39&City=628&mobile=" + other + "&emailid=m@example.com&pass=mp1&mloginid=meera" + other).Split(',');
+            string[] created = Post("memReg?gender=0&iCode=SA000003&fName=Meera&address=There&pincode=201301&State=7&City=8&mobile=" + other + "&emailid=m@example.com&pass=mp1&mloginid=meera" + other).Split(',');
             Assert.Equal(new[] { "meera" + other, "mp1" }, created);
+            Assert.Equal("7|8", Db.Scalar("select cast(sid as varchar)+'|'+cast(cityid as varchar) from member_master where mobile='" + other + "'"));
+            Member customer = Outside.Register();
+            Assert.Equal(customer.Mobile, Db.Scalar("select mobile from member_master where loginid='" + customer.LoginId + "'"));
             Assert.Equal("Enter sponsor id", Post("memReg?gender=0&iCode=&fName=Meera&address=There&pincode=201301&State=39&City=628&mobile=" + other + "&emailid=&pass=mp1&mloginid=x"));
         }
 

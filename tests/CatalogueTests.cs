@@ -28,6 +28,7 @@ namespace Tests
 
             JToken listed = Service.Result(Service.Get("getProductList")).First(p => (string)p["ProductID"] == pid.ToString());
             Assert.Equal("25", (string)listed["off"]);
+            Assert.Equal("40", (string)listed["BV"]);
             Assert.Equal("http://img/ls1.png", (string)listed["pImgUrl"]);
 
             JToken details = Service.Result(Service.Get("_Pdetails?pId=" + pid)).Single();

@@ -24,6 +24,8 @@ namespace Tests
             Assert.Equal("Please Update the status 1", (string)Service.Result(Service.Call("POST", update + "0")));
             Assert.StartsWith("Your cashback has been successfully completed!", (string)Service.Result(Service.Call("POST", update + "1")));
             Assert.Equal(50m, (decimal)Service.Result(Service.Get("Getbalance?mRegno=" + m.Regno + "&etype=2")));
+            Service.Call("POST", update + "1");
+            Assert.Equal(50m, (decimal)Service.Result(Service.Get("Getbalance?mRegno=" + m.Regno + "&etype=2")));
             Assert.Equal("50.00", (string)Service.Result(Service.Get("_Dashboard?regno=" + m.Regno)).Single()["vengiftcashback"]);
 
             JToken card = Service.Result(Service.Get("cardmateralldetails?userid=" + m.Regno)).Single();

@@ -38,6 +38,11 @@ namespace Tests
             Assert.Equal(2, Service.Result(Service.Get("GetLevelincomedetails?lvlid=1&mRegno=" + reg)).Count());
             Assert.Equal("2", (string)Service.Result(Service.Get("MemberDetails?mRegno=" + reg)).Single()["TotalDirect"]);
             Assert.Equal("2", (string)Service.Result(Service.Get("MemberDetails?mRegno=" + reg)).Single()["TotalLeftDirect"]);
+            // BV of the left leg: the child's order, not that of a member under regno <reg>0 elsewhere
+            Member outside = Outside.Register();
+            Db.Scalar("update member_spillgen set spillgencode='/3/" + reg + "0/' where regno=" + outside.Regno);
+            Db.Scalar("insert into product_order (regno,orderno,totalbv) values (" + first.Regno + ",1,30),(" + outside.Regno + ",2,70)");
+            Assert.Equal("30", (string)Service.Result(Service.Get("MemberDetails?mRegno=" + reg)).Single()["TotalLeftBV"]);
 
             Db.Scalar("insert into member_payout (payid,regno,netincome,totalincome,binaryincome,directincome,levelincome,ppv,gpv) values (1," + reg + ",45,50,30,20,0,10,60)");
             JToken info = Service.Result(Service.Get("GetInformation?mRegno=" + reg)).Single();

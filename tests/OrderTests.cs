@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Api;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -48,8 +49,17 @@ namespace Tests
             Assert.Equal("Cancel", Status(m, cash));
             Assert.Equal("Order can not be cancelled", (string)Service.Result(Service.Call("PUT", "CancelOrder?mpoid=" + online + "&reason=Late")));
 
-            Assert.Null(Order(m, "COD", -1, 1, 300));
-            Assert.Equal(3L, Db.Id("select count(*) from product_order where regno=" + m.Regno));
+            string cheap = Order(m, "COD", pid, 2, 1);
+            Assert.Equal("300.00", (string)Service.Result(Service.Get("_OrderlistDetails?mPoid=" + cheap)).Single()["dp"]);
+            // Mono's host takes one call at a time; IIS takes them together, as here.
+            string[] together = Enumerable.Range(0, 6).AsParallel().WithDegreeOfParallelism(6)
+                .Select(i => new MemberService().InsertProductdetails(m.Regno.ToString(), "COD", "0", "0", "0", "300", "300", "[{\"pId\":" + pid + ",\"pPrice\":300,\"qty\":1}]")).ToArray();
+            Assert.Equal(6L, Db.Id("select count(distinct orderno) from product_order where mpoid in (" + string.Join(",", together) + ")"));
+
+            string mistyped = (string)Service.Result(Service.Call("POST", "InsertProductdetails?mRegno=" + m.Regno + "&paymode=COD&taxamt=0&shipingcharge=0&subTotalamount=300&Totalamount=3o0&insertorder=" +
+                Uri.EscapeDataString("[{\"pId\":" + pid + ",\"pPrice\":300,\"qty\":1}]") + "&Shipaddress=0"));
+            Assert.False(string.IsNullOrEmpty(mistyped) || mistyped.All(char.IsDigit));
+            Assert.Equal(10L, Db.Id("select count(*) from product_order where regno=" + m.Regno));
         }
 
         [Fact]

@@ -94,8 +94,10 @@ static class TSql
     };
 
     // Token-by-token rewrites: parameters, ISNULL, dbo., WITH (NOLOCK), T-SQL type names after AS, DATEADD units.
+    // WITH (UPDLOCK, ...) on a table becomes a lock on it, taken first and held to the end of the transaction.
     static void Rewrite(List<Tok> t, IDictionary<string, string> prms)
     {
+        var locks = new List<string>();
         for (int i = 0; i < t.Count; i++)
         {
             var x = t[i];
@@ -113,10 +115,13 @@ static class TSql
             else if (Is(x, "ctid")) { x.K = 'c'; x.T = "cityid"; } // ctid is a system column in PostgreSQL
             else if (Is(x, "scope_identity") && At(t, j)?.T == "(") x.T = "lastval";
             else if (Is(x, "dbo") && At(t, j)?.T == ".") { Blank(x); Blank(t[j]); }
-            else if (Is(x, "with") && At(t, j)?.T == "(" && Is(At(t, Next(t, j)), "nolock"))
+            else if (Is(x, "with") && At(t, j)?.T == "(" && (Is(At(t, Next(t, j)), "nolock") || Is(At(t, Next(t, j)), "updlock")))
             {
-                int k = Next(t, Next(t, j));
-                if (At(t, k)?.T == ")") for (int m = i; m <= k; m++) Blank(t[m]);
+                int k = Next(t, Next(t, j)), p = i - 1;
+                while (k < t.Count && t[k].T != ")") k++;
+                while (p > 0 && t[p].K == ' ') p--;
+                if (Is(At(t, Next(t, j)), "updlock")) locks.Add(t[p].T);
+                for (int m = i; m <= k && m < t.Count; m++) Blank(t[m]);
             }
             else if (CastTypes.TryGetValue(x.T, out var pgType) && i > 0)
             {
@@ -129,6 +134,8 @@ static class TSql
                 if (u != null && u.K == 'w') { u.K = 's'; u.T = "'" + u.T.ToLowerInvariant() + "'"; }
             }
         }
+        foreach (var table in locks)
+            t.InsertRange(0, new[] { new Tok('w', "LOCK TABLE " + table + " IN SHARE ROW EXCLUSIVE MODE"), new Tok('o', ";") });
     }
 
     // SET NOCOUNT ON and the like: nothing to do in PostgreSQL.
