@@ -9,12 +9,16 @@ namespace Tests
     [Collection("service")]
     public class OrderTests
     {
-        public static string Order(Member m, string paymode, long pid, int qty, decimal price)
+        private static string Lines(long pid, int qty, decimal price)
         {
-            string lines = Uri.EscapeDataString("[{\"pId\":" + pid + ",\"pPrice\":" + price + ",\"qty\":" + qty + "}]");
-            decimal total = price * qty;
+            return "[{\"pId\":" + pid + ",\"pPrice\":" + price + ",\"qty\":" + qty + "}]";
+        }
+
+        public static string Order(Member m, string paymode, long pid, int qty, decimal price, string total = null)
+        {
+            total = total ?? (price * qty).ToString();
             return (string)Service.Result(Service.Call("POST", "InsertProductdetails?mRegno=" + m.Regno + "&paymode=" + paymode + "&taxamt=0&shipingcharge=0&subTotalamount=" + total +
-                "&Totalamount=" + total + "&insertorder=" + lines + "&Shipaddress=0"));
+                "&Totalamount=" + total + "&insertorder=" + Uri.EscapeDataString(Lines(pid, qty, price)) + "&Shipaddress=0"));
         }
 
         private static string Status(Member m, string mpoid)
@@ -53,11 +57,10 @@ namespace Tests
             Assert.Equal("300.00", (string)Service.Result(Service.Get("_OrderlistDetails?mPoid=" + cheap)).Single()["dp"]);
             // Mono's host takes one call at a time; IIS takes them together, as here.
             string[] together = Enumerable.Range(0, 6).AsParallel().WithDegreeOfParallelism(6)
-                .Select(i => new MemberService().InsertProductdetails(m.Regno.ToString(), "COD", "0", "0", "0", "300", "300", "[{\"pId\":" + pid + ",\"pPrice\":300,\"qty\":1}]")).ToArray();
+                .Select(i => new MemberService().InsertProductdetails(m.Regno.ToString(), "COD", "0", "0", "0", "300", "300", Lines(pid, 1, 300))).ToArray();
             Assert.Equal(6L, Db.Id("select count(distinct orderno) from product_order where mpoid in (" + string.Join(",", together) + ")"));
 
-            string mistyped = (string)Service.Result(Service.Call("POST", "InsertProductdetails?mRegno=" + m.Regno + "&paymode=COD&taxamt=0&shipingcharge=0&subTotalamount=300&Totalamount=3o0&insertorder=" +
-                Uri.EscapeDataString("[{\"pId\":" + pid + ",\"pPrice\":300,\"qty\":1}]") + "&Shipaddress=0"));
+            string mistyped = Order(m, "COD", pid, 1, 300, "3o0");
             Assert.False(string.IsNullOrEmpty(mistyped) || mistyped.All(char.IsDigit));
             Assert.Equal(10L, Db.Id("select count(*) from product_order where regno=" + m.Regno));
         }

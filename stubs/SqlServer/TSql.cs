@@ -115,12 +115,11 @@ static class TSql
             else if (Is(x, "ctid")) { x.K = 'c'; x.T = "cityid"; } // ctid is a system column in PostgreSQL
             else if (Is(x, "scope_identity") && At(t, j)?.T == "(") x.T = "lastval";
             else if (Is(x, "dbo") && At(t, j)?.T == ".") { Blank(x); Blank(t[j]); }
-            else if (Is(x, "with") && At(t, j)?.T == "(" && (Is(At(t, Next(t, j)), "nolock") || Is(At(t, Next(t, j)), "updlock")))
+            else if (Is(x, "with") && At(t, j)?.T == "(" && At(t, Next(t, j)) is var hint && (Is(hint, "nolock") || Is(hint, "updlock")))
             {
-                int k = Next(t, Next(t, j)), p = i - 1;
+                int k = Next(t, j), p = i - 1;
                 while (k < t.Count && t[k].T != ")") k++;
-                while (p > 0 && t[p].K == ' ') p--;
-                if (Is(At(t, Next(t, j)), "updlock")) locks.Add(t[p].T);
+                if (Is(hint, "updlock")) { while (p > 0 && t[p].K == ' ') p--; locks.Add(t[p].T); }
                 for (int m = i; m <= k && m < t.Count; m++) Blank(t[m]);
             }
             else if (CastTypes.TryGetValue(x.T, out var pgType) && i > 0)
