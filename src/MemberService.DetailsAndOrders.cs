@@ -422,8 +422,8 @@ namespace Api
                 sdr = cmd.ExecuteReader();
                 sdr.Close();
 
-                int IntSponPoid = Convert.ToInt32(intResult.Value);
-                if (IntSponPoid > 0)
+                int IntPoid = Convert.ToInt32(intResult.Value);
+                if (IntPoid > 0)
                 {
                     JavaScriptSerializer serialiser = new JavaScriptSerializer();
                     List<_insertProduct> orderArray = (List<_insertProduct>)serialiser.Deserialize(insertorder, typeof(List<_insertProduct>));
@@ -452,7 +452,7 @@ namespace Api
                             cmd_det.CommandType = CommandType.StoredProcedure;
                             cmd_det.Connection = con;
                             cmd_det.Transaction = Trans;
-                            cmd_det.Parameters.AddWithValue("@POID", IntSponPoid);
+                            cmd_det.Parameters.AddWithValue("@POID", IntPoid);
                             cmd_det.Parameters.AddWithValue("@ProductID", Convert.ToInt64(pPId.ToString()));
                             cmd_det.Parameters.AddWithValue("@MRP", MRP);
                             cmd_det.Parameters.AddWithValue("@DP", Convert.ToDouble(pPrice.ToString()));
@@ -487,7 +487,7 @@ namespace Api
                         CMD2.Connection = con;
                         CMD2.Transaction = Trans;
                         CMD2.CommandTimeout = 200;
-                        CMD2.Parameters.AddWithValue("@MPOID", Convert.ToInt64(IntSponPoid));
+                        CMD2.Parameters.AddWithValue("@MPOID", Convert.ToInt64(IntPoid));
                         CMD2.Parameters.AddWithValue("@status", 1);
                         CMD2.Parameters.AddWithValue("@ADID", 0);
                         CMD2.Parameters.AddWithValue("@IPAdd", "N/A");
@@ -512,15 +512,15 @@ namespace Api
                         {
                             Trans.Commit();
                             con.Close();
-                            strResult = IntSponPoid.ToString();
+                            strResult = IntPoid.ToString();
                         }
                         else
                         {
                             Trans.Commit();
                             con.Close();
-                            strResult = IntSponPoid.ToString();
+                            strResult = IntPoid.ToString();
                         }
-                        int temp1 = objDut.ExecuteSql("update product_order set stype=2, totalbv = (select sum(bv) from product_order_details where mpoid=" + IntSponPoid.ToString() + ") where mpoid=" + IntSponPoid.ToString());
+                        int temp1 = objDut.ExecuteSql("update product_order set stype=2, totalbv = (select sum(bv) from product_order_details where mpoid=" + IntPoid.ToString() + ") where mpoid=" + IntPoid.ToString());
                     }
                     else
                     {

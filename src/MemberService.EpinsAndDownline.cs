@@ -52,8 +52,8 @@ namespace Api
 
                 sqlprms[4] = new SqlParameter("@intResult", System.Data.SqlDbType.Int);
                 sqlprms[4].Direction = System.Data.ParameterDirection.Output;
-                int intResukt = objDut.ExecuteSqlSP(sqlprms, spName);
-                return Convert.ToString(intResukt);
+                int intResult = objDut.ExecuteSqlSP(sqlprms, spName);
+                return Convert.ToString(intResult);
 
             }
         }

@@ -54,11 +54,11 @@ namespace Api
 
         public List<_googleaddess> _getgoogleaddess(string Brid)
         {
-            DataTable dtcoupon = objDut.GetDataTable("select latitude,longitude,geoaddress from branch_master where brid ='" + SqlLiteral(Brid) + "'");
-            if (dtcoupon.Rows.Count > 0)
+            DataTable dtaddress = objDut.GetDataTable("select latitude,longitude,geoaddress from branch_master where brid ='" + SqlLiteral(Brid) + "'");
+            if (dtaddress.Rows.Count > 0)
 
             {
-                var Coupon_Deatil = dtcoupon.AsEnumerable().Select(dr => new _googleaddess
+                var address = dtaddress.AsEnumerable().Select(dr => new _googleaddess
 
                 {
 
@@ -66,7 +66,7 @@ namespace Api
                     longitude = dr["longitude"].ToString(),
                     geoaddress = dr["geoaddress"].ToString(),
                 });
-                return Coupon_Deatil.ToList();
+                return address.ToList();
             }
             else
                 return null;
@@ -131,11 +131,11 @@ namespace Api
         }
         public List<_giftcard> carddetails()
         {
-            DataTable dtcoupon = objDut.GetDataTable("select * from Gift_Master ");
-            if (dtcoupon.Rows.Count > 0)
+            DataTable dtcard = objDut.GetDataTable("select * from Gift_Master ");
+            if (dtcard.Rows.Count > 0)
 
             {
-                var Coupon_Deatil = dtcoupon.AsEnumerable().Select(dr => new _giftcard
+                var cards = dtcard.AsEnumerable().Select(dr => new _giftcard
 
                 {
 
@@ -149,7 +149,7 @@ namespace Api
                     maxamount = dr["maxamount"].ToString(),
                     discount = dr["discount"].ToString(),
                 });
-                return Coupon_Deatil.ToList();
+                return cards.ToList();
 
             }
             else
@@ -214,11 +214,11 @@ namespace Api
 
         public List<cardmaterdetails> cardmateralldetails(string userid)
         {
-            DataTable dtcoupon = objDut.GetDataTable("select cm.giftorderid ,cm.userid,cm.giftproductid,cm.amount,cm.quantity,cm.name,cm.phoneno,cm.email,cm.refreneceid,cm.status,cm.orderid,gm.iconimageurl from " +
+            DataTable dtcard = objDut.GetDataTable("select cm.giftorderid ,cm.userid,cm.giftproductid,cm.amount,cm.quantity,cm.name,cm.phoneno,cm.email,cm.refreneceid,cm.status,cm.orderid,gm.iconimageurl from " +
                 " card_master cm,gift_master gm where cm.giftproductid=gm.id and userid='" + SqlLiteral(userid) + "'order by cm.giftorderid desc");
-            if (dtcoupon.Rows.Count > 0)
+            if (dtcard.Rows.Count > 0)
             {
-                var Coupon_Deatil = dtcoupon.AsEnumerable().Select(dr => new cardmaterdetails
+                var cards = dtcard.AsEnumerable().Select(dr => new cardmaterdetails
                 {
                     giftproductid = dr["giftproductid"].ToString(),
                     amount = string.Format("{0:F}", Convert.ToDouble(dr["amount"].ToString())),
@@ -231,7 +231,7 @@ namespace Api
                     orderid = dr["orderid"].ToString(),
                     iconimageurl = dr["iconimageurl"].ToString()
                 });
-                return Coupon_Deatil.ToList();
+                return cards.ToList();
             }
             else
                 return null;

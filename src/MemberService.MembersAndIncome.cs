@@ -31,7 +31,7 @@ namespace Api
         {
 
             string dString = "";
-            string dt = "01/01/1900";
+            string dob = "01/01/1900";
             long mRegNo = 0;
 
             //...limits = 0 for is not working 
@@ -80,7 +80,7 @@ namespace Api
                             p[5].Value = 1;
                         }
                         p[6] = new SqlParameter("@dob", SqlDbType.DateTime, 8);
-                        p[6].Value = Convert.ToDateTime(dt);
+                        p[6].Value = Convert.ToDateTime(dob);
                         p[7] = new SqlParameter("@state", SqlDbType.Int, 4);
                         p[7].Value = State;
                         p[8] = new SqlParameter("@city", SqlDbType.Int, 4);
@@ -132,13 +132,13 @@ namespace Api
                         p[31] = new SqlParameter("@intResult", SqlDbType.Int, 4);
                         p[31].Direction = ParameterDirection.Output;
 
-                        int b = objDut.ExecuteSqlSP(p, sp);
-                        if (b > 0)
+                        int result = objDut.ExecuteSqlSP(p, sp);
+                        if (result > 0)
                         {
-                            string m = b.ToString();
+                            string RegNo = result.ToString();
                             DataTable d1 = objDut.GetDataTable(
                                 "select regno,loginid,firstPassword,fname,mobile,emailid,regdate from member_master where regno=" +
-                                Convert.ToInt64(m));
+                                Convert.ToInt64(RegNo));
                             if (d1.Rows.Count > 0)
                             {
                                 dString = d1.Rows[0]["LoginId"].ToString() + "," +

@@ -85,13 +85,13 @@ namespace Api
             }
 
             // Convert latitude and longitude from degrees to radians
-            double lat1Rad = ToRadians(lat2 - lat1);
-            double lon1Rad = ToRadians(lon2 - lon1);
-            double lat2Rad = ToRadians(lat1);
-            double lon2Rad = ToRadians(lat2);
+            double dLatRad = ToRadians(lat2 - lat1);
+            double dLonRad = ToRadians(lon2 - lon1);
+            double lat1Rad = ToRadians(lat1);
+            double lat2Rad = ToRadians(lat2);
 
             // Haversine formula
-            double a = Haversine(lat1Rad) + Math.Cos(lat2Rad) * Math.Cos(lon2Rad) * Haversine(lon1Rad);
+            double a = Haversine(dLatRad) + Math.Cos(lat1Rad) * Math.Cos(lat2Rad) * Haversine(dLonRad);
             double c = 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
 
             // Earth's radius in kilometers

@@ -208,8 +208,8 @@ namespace Api
             DateTime regdate = Convert.ToDateTime(dob.ToString());
             if (Convert.ToInt16(objDut.GetScalar("select limits from settings where caption='UnderMaintenance'")) == 0)
             {
-                int gg = Convert.ToInt32(GetParamScalar("select count(*) from member_master where mobile=@mobile", new SqlParameter("@mobile", mobile)).ToString());
-                if (gg > 0)
+                int mobileCount = Convert.ToInt32(GetParamScalar("select count(*) from member_master where mobile=@mobile", new SqlParameter("@mobile", mobile)).ToString());
+                if (mobileCount > 0)
                 {
                     Str = "Mobile No Already Exist !!";
                     return Str;
@@ -386,8 +386,8 @@ namespace Api
             {
                 if (OTP != "")
                 {
-                    int gg3 = Convert.ToInt32(GetParamScalar("select count(*) from authcode_master where contactdetails=@mobile and authcode=@otp ", new SqlParameter("@mobile", mobile), new SqlParameter("@otp", OTP)).ToString());
-                    if (gg3 == 0)
+                    int otpCount = Convert.ToInt32(GetParamScalar("select count(*) from authcode_master where contactdetails=@mobile and authcode=@otp ", new SqlParameter("@mobile", mobile), new SqlParameter("@otp", OTP)).ToString());
+                    if (otpCount == 0)
                     {
                         Str = "Mobile Invalid Otp!";
                         return Str;
@@ -400,8 +400,8 @@ namespace Api
                 }
                 if (iCode != "")
                 {
-                    int gg = Convert.ToInt32(GetParamScalar("select count(*) from member_master where regno > 2 and  loginid=@icode and active=1", new SqlParameter("@icode", iCode)).ToString());
-                    if (gg > 0)
+                    int sponsorCount = Convert.ToInt32(GetParamScalar("select count(*) from member_master where regno > 2 and  loginid=@icode and active=1", new SqlParameter("@icode", iCode)).ToString());
+                    if (sponsorCount > 0)
                     {
                         Rid = Convert.ToInt64(GetParamScalar("select regno from member_master where loginid=@icode and active=1", new SqlParameter("@icode", iCode)).ToString());
                     }
@@ -409,8 +409,8 @@ namespace Api
                     {
                         Rid = -1;
                     }
-                    int gg1 = Convert.ToInt32(GetParamScalar("select count(*) from member_master where mobile=@mobile", new SqlParameter("@mobile", mobile)).ToString());
-                    if (gg1 == 0)
+                    int mobileCount = Convert.ToInt32(GetParamScalar("select count(*) from member_master where mobile=@mobile", new SqlParameter("@mobile", mobile)).ToString());
+                    if (mobileCount == 0)
                     {
                         if (Rid != -1)
                         {
@@ -494,8 +494,8 @@ namespace Api
                                 if (dt2.Rows.Count > 0)
                                 {
                                     Str = dt2.Rows[0]["LoginId"].ToString();
-                                    double edr = Convert.ToDouble(dt2.Rows[0]["introRegNo"]);
-                                    string edr1 = objDut.GetScalar("select loginid  from member_master where regno="+edr.ToString()+" ").ToString();
+                                    double introRegNo = Convert.ToDouble(dt2.Rows[0]["introRegNo"]);
+                                    string introLoginId = objDut.GetScalar("select loginid  from member_master where regno="+introRegNo.ToString()+" ").ToString();
                                     HttpWebRequest Restcall = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["BulkSmsUrl"] + "?username=SMS_USERNAME&password=SMS_PASSWORD&type=0&dlr=1&destination=" + dt2.Rows[0]["Mobile"].ToString() + "&source=SHOPAP&message=Congratulations %26 Welcome to ShopApp...!!! Your registered mobile number / User Id - " + dt2.Rows[0]["mobile"].ToString() + " Your reference code - " + dt2.Rows[0]["randomid"].ToString() + " Refer this APP to others and start earning Regd, Team ShopApp&tempid=SMS_TEMPLATE_ID&entityid=SMS_ENTITY_ID");
                                     HttpWebResponse Response = (HttpWebResponse)Restcall.GetResponse();
                                     Response.Close();
