@@ -39,8 +39,7 @@ namespace Api
         #region eventdetails
         public List<_eventdetails> geteventdetails()
         {
-            DataTable ds = new DataTable();
-            ds = objDut.GetDataTable("select e.eventdate,e.eventvenue,e.eventname,e.eventdesc,e.eventtime,s.statename,c.cityname from event e,state s,city c where e.eventstate=s.sid and e.eventcity=c.ctid and activeflag=1 order by eventdate desc");
+            DataTable ds = objDut.GetDataTable("select e.eventdate,e.eventvenue,e.eventname,e.eventdesc,e.eventtime,s.statename,c.cityname from event e,state s,city c where e.eventstate=s.sid and e.eventcity=c.ctid and activeflag=1 order by eventdate desc");
 
             if (ds.Rows.Count > 0)
             {
@@ -63,8 +62,7 @@ namespace Api
         #region meetingdetails
         public List<_meetingDetails> getmeetingdetails()
         {
-            DataTable ds = new DataTable();
-            ds = objDut.GetDataTable("select e.meetingdate,e.meetingvenue,e.meetingname,e.meetingdesc,e.meetingtime,s.statename,c.cityname from meeting e,state s,city c where e.meetingstate=s.sid and e.meetingcity=c.ctid and activeflag=1 order by meetingdate desc");
+            DataTable ds = objDut.GetDataTable("select e.meetingdate,e.meetingvenue,e.meetingname,e.meetingdesc,e.meetingtime,s.statename,c.cityname from meeting e,state s,city c where e.meetingstate=s.sid and e.meetingcity=c.ctid and activeflag=1 order by meetingdate desc");
 
             if (ds.Rows.Count > 0)
             {
@@ -125,8 +123,7 @@ namespace Api
         #region newsdetails
         public List<_newsdetails> getnewsdetails()
         {
-            DataTable ds = new DataTable();
-            ds = objDut.GetDataTable("select newsdate,news from eventnews where activeflag=1 order by newsid desc");
+            DataTable ds = objDut.GetDataTable("select newsdate,news from eventnews where activeflag=1 order by newsid desc");
 
             if (ds.Rows.Count > 0)
             {
@@ -247,7 +244,7 @@ namespace Api
             cmd.Connection = con;
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@RegNo", Convert.ToInt64(mRegno));
-            cmd.Parameters.AddWithValue("@etype", Convert.ToInt32(etype));
+            cmd.Parameters.AddWithValue("@etype", etype);
             SqlParameter value = new SqlParameter("@Balance", SqlDbType.Money);
             value.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(value);
@@ -328,7 +325,6 @@ namespace Api
 
 
                 //*********** Creating Order Number Ends Here**********
-                cmd = new SqlCommand();
                 cmd.CommandText = "sp_insertorder";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Connection = con;
@@ -430,20 +426,20 @@ namespace Api
                     foreach (_insertProduct item in orderArray)
                     {
                         int pPId = item.pId;
-                        string pPrice = objDut.GetScalar("select isnull(pprice,0) from pm_product_master where pid=" + Convert.ToInt64(pPId.ToString()).ToString()).ToString();
+                        string pPrice = objDut.GetScalar("select isnull(pprice,0) from pm_product_master where pid=" + pPId.ToString()).ToString();
                         string pQty = item.qty.ToString();
-                        if (Convert.ToInt32(pQty.ToString()) != 0)
+                        if (Convert.ToInt32(pQty) != 0)
                         {
                             double MRP = 0;
                             double Eac = 0;
                             double B = 0;
                             double BV = 0;
 
-                            MRP = Convert.ToDouble(objDut.GetScalar("select isnull(pmrp,0)as pmrp from pm_product_master where pid=" + Convert.ToInt64(pPId.ToString()).ToString()).ToString());
-                            Eac = Convert.ToDouble(pPrice.ToString()) * Convert.ToDouble(pQty.ToString());
-                            B = Convert.ToDouble(objDut.GetScalar("select isnull(pbv,0) as BV from pm_product_master where pid='" + Convert.ToInt64(pPId.ToString()) + "'"));
+                            MRP = Convert.ToDouble(objDut.GetScalar("select isnull(pmrp,0)as pmrp from pm_product_master where pid=" + pPId.ToString()).ToString());
+                            Eac = Convert.ToDouble(pPrice) * Convert.ToDouble(pQty);
+                            B = Convert.ToDouble(objDut.GetScalar("select isnull(pbv,0) as BV from pm_product_master where pid='" + pPId + "'"));
 
-                            BV = Convert.ToDouble(B * Convert.ToDouble(pQty.ToString()));
+                            BV = B * Convert.ToDouble(pQty);
 
                             //insert order details---------
                             cmd_det = new SqlCommand();
@@ -453,11 +449,11 @@ namespace Api
                             cmd_det.Connection = con;
                             cmd_det.Transaction = Trans;
                             cmd_det.Parameters.AddWithValue("@POID", IntPoid);
-                            cmd_det.Parameters.AddWithValue("@ProductID", Convert.ToInt64(pPId.ToString()));
+                            cmd_det.Parameters.AddWithValue("@ProductID", Convert.ToInt64(pPId));
                             cmd_det.Parameters.AddWithValue("@MRP", MRP);
-                            cmd_det.Parameters.AddWithValue("@DP", Convert.ToDouble(pPrice.ToString()));
+                            cmd_det.Parameters.AddWithValue("@DP", Convert.ToDouble(pPrice));
                             cmd_det.Parameters.AddWithValue("@TotalAmount", Eac);
-                            cmd_det.Parameters.AddWithValue("@Quanty", Convert.ToInt32(pQty.ToString()));
+                            cmd_det.Parameters.AddWithValue("@Quanty", Convert.ToInt32(pQty));
                             cmd_det.Parameters.AddWithValue("@repamt", 0);
                             cmd_det.Parameters.AddWithValue("@stype", 1);
                             cmd_det.Parameters.AddWithValue("@fcode", 0);
@@ -480,7 +476,6 @@ namespace Api
                     if (paymode_Con == 1)
                     {
                         int IntRes = 0;
-                        CMD2 = new SqlCommand();
                         CMD2.CommandText = "sp_UpdateOrder";
                         CMD2.Parameters.Clear();
                         CMD2.CommandType = CommandType.StoredProcedure;
@@ -520,7 +515,7 @@ namespace Api
                             con.Close();
                             strResult = IntPoid.ToString();
                         }
-                        int temp1 = objDut.ExecuteSql("update product_order set stype=2, totalbv = (select sum(bv) from product_order_details where mpoid=" + IntPoid.ToString() + ") where mpoid=" + IntPoid.ToString());
+                        objDut.ExecuteSql("update product_order set stype=2, totalbv = (select sum(bv) from product_order_details where mpoid=" + IntPoid.ToString() + ") where mpoid=" + IntPoid.ToString());
                     }
                     else
                     {

@@ -9,8 +9,7 @@ namespace Api
     {
         public List<_bindkit> bindkit()
         {
-            string sqlstrKit = string.Empty;
-            sqlstrKit = "select kid,kitcode from kit_master where kitactive=1 order by kid";
+            string sqlstrKit = "select kid,kitcode from kit_master where kitactive=1 order by kid";
             System.Data.DataTable dt1 = objDut.GetDataTable(sqlstrKit);
             if (dt1.Rows.Count > 0)
             {
@@ -113,7 +112,7 @@ namespace Api
             if (opened) con.Open();
             long EpinID = Convert.ToInt32(epincmd.ExecuteScalar());
             if (opened) con.Close();
-            if (EpinID == 0 || Convert.ToInt64(fromReg) == Convert.ToInt64(ToReg))
+            if (EpinID == 0 || Convert.ToInt64(fromReg) == ToReg)
             {
                 msg = "Invalid Epin Number Transfered !!";
                 return msg;
@@ -123,9 +122,9 @@ namespace Api
             cmd = new SqlCommand();
 
             cmd.Connection = con;
-            cmd.CommandText = "update epin_master set TransferedTo=" + Convert.ToInt64(ToReg).ToString() + " where epinid=" + EpinID.ToString();
+            cmd.CommandText = "update epin_master set TransferedTo=" + ToReg.ToString() + " where epinid=" + EpinID.ToString();
             cmd.CommandType = System.Data.CommandType.Text;
-            if (!(Convert.ToInt64(ToReg) <= 0))
+            if (!(ToReg <= 0))
             {
                 cmd.Parameters.AddWithValue("@transto", ToReg);
             }
@@ -279,12 +278,12 @@ namespace Api
                 var user = from dr in dt.AsEnumerable()
                            select new _Downline
                            {
-                               lchild = lvalue.ToString(),
-                               rchild = rvalue.ToString(),
-                               lchildname = lname.ToString(),
-                               rchildname = rname.ToString(),
-                               lloginid = lloginid.ToString(),
-                               rloginid = rloginid.ToString(),
+                               lchild = lvalue,
+                               rchild = rvalue,
+                               lchildname = lname,
+                               rchildname = rname,
+                               lloginid = lloginid,
+                               rloginid = rloginid,
                                lcount = dr["confLside"].ToString(),
                                rcount = dr["confRside"].ToString(),
                                tcount = dr["tcount"].ToString(),
@@ -346,7 +345,7 @@ namespace Api
                                pidside = dr["ploginid"].ToString()+ "/" + dr["ParentSideB"].ToString(),
                                Joining_Date = Convert.ToDateTime(dr["regdate"].ToString()).ToString("dd/MM/yyyy"),
                            };
-                return user.ToList(); ;
+                return user.ToList();
 
 
             }

@@ -179,19 +179,19 @@ namespace Api
             int payoutid = payout + 1;
             closed_pay = Convert.ToInt32(objDut.GetScalar("select isnull(max(payid),0) from payout"));
             nextpayout = Convert.ToInt32(objDut.GetScalar("select top 1  isnull(payid,1) from payout where payid <>" + closed_pay.ToString() + "  order by payid desc "));
-            String wallet = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(riincome),0) from member_payout where regno=" + Convert.ToInt64(mRegno).ToString())));
-            String DrGroupProfit = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(Binaryincome,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String trfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(Travelfund,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String carfunds = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(CarFund,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String hfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(HouseFund,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String perfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(diffincome,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
+            String wallet = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(riincome),0) from member_payout where regno=" + mRegno)));
+            String DrGroupProfit = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(Binaryincome,0) from member_performance where regno=" + mRegno)));
+            String trfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(Travelfund,0) from member_performance where regno=" + mRegno)));
+            String carfunds = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(CarFund,0) from member_performance where regno=" + mRegno)));
+            String hfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(HouseFund,0) from member_performance where regno=" + mRegno)));
+            String perfund = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(diffincome,0) from member_performance where regno=" + mRegno)));
 
-            string dp = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(ppv),0) from member_payout where regno=" + Convert.ToInt64(mRegno.ToString()) + " ")));
-            String Currentgbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(gpv),0) from member_payout where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String Totalbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(gpv,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
-            String TotalGbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(gpv,0) from member_performance where regno=" + Convert.ToInt64(mRegno.ToString()))));
+            string dp = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(ppv),0) from member_payout where regno=" + mRegno + " ")));
+            String Currentgbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(gpv),0) from member_payout where regno=" + mRegno)));
+            String Totalbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(gpv,0) from member_performance where regno=" + mRegno)));
+            String TotalGbv = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(gpv,0) from member_performance where regno=" + mRegno)));
 
-            string Tearning = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("Select isnull(sum(tramount),0) from member_account where regNo='" + Convert.ToInt64(mRegno.ToString()) + "' and trstatus=1 and etype=1")));
+            string Tearning = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("Select isnull(sum(tramount),0) from member_account where regNo='" + mRegno + "' and trstatus=1 and etype=1")));
             double offrincome = Convert.ToDouble(objDut.GetScalar("select isnull(Sum(credit),0) from member_account where regno=" + mRegno + " and etype=0 and remark='Purchasing CASHBACK' and payid=" + payout.ToString()));
             DataTable d = objDut.GetDataTable("select  isnull(sum(netincome),0) as income,isnull(sum(ppv),0) as bv, isnull(sum(gpv),0) as gpv,BinaryIncome,levelincome,DirectIncome,totalincome,isnull(sum(conflside),0) as Left_members,isnull(sum(confrside),0) as Right_members,isnull(sum(conflside+confrside),0) as Total_Members from member_payout where regno=" + mRegno + " and payid=" + payout.ToString() + " group by BinaryIncome,DirectIncome,totalincome,levelincome");
             if (d.Rows.Count > 0)
@@ -201,14 +201,14 @@ namespace Api
                            {
                                Total_Income = String.Format("{0:f}", Convert.ToDouble(dr["income"].ToString())),
                                Personal_BV = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(totaldp),0) from Product_order where regno=" + mRegno + " and status<>0 and status<>2"))),
-                               Personal_GBV = Currentgbv.ToString(),
-                               Total_BV = Totalbv.ToString(),
-                               Total_GBV = TotalGbv.ToString(),
+                               Personal_GBV = Currentgbv,
+                               Total_BV = Totalbv,
+                               Total_GBV = TotalGbv,
                                BinaryIncome = String.Format("{0:f}", Convert.ToDouble(dr["BinaryIncome"].ToString())),
                                DirectIncome = String.Format("{0:f}", Convert.ToDouble(dr["DirectIncome"].ToString())),
                                OfferIncome = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(Sum(credit),0) from member_account where regno=" + mRegno + " and etype=0 and remark='Purchasing CASHBACK' and payid=" + payout.ToString()))),
 
-                               TotalIncome = String.Format("{0:f}", Convert.ToDouble(Convert.ToDouble(dr["totalincome"].ToString()) + Convert.ToDouble(offrincome))),
+                               TotalIncome = String.Format("{0:f}", Convert.ToDouble(dr["totalincome"].ToString()) + offrincome),
                                AvailBalance = String.Format("{0:f}", getBalance(Convert.ToInt64(mRegno), 0)),
                                Group_BV = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(totaldp),0) from Product_order where regno in(select distinct fromregno from member_level_details where regno=" + mRegno + ") and status<>0 and status<>2"))),
 
@@ -216,12 +216,12 @@ namespace Api
                                downline = objDut.GetScalar("select sum(isnull(tlcount,0)) from member_level where Regno=" + mRegno).ToString(),
                                downlinepurchase = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(totaldp),0) from Product_order where regno in(select distinct fromregno from member_level_details where regno=" + mRegno + ")and status<>0 and status<>2"))),
                                ReadingPoint = String.Format("{0:f}", Convert.ToInt32(objDut.GetScalar("Select isnull(sum(tramount),0) from member_account where regNo='" + mRegno + "' and trstatus=1 and etype=0 and payid='" + payout.ToString() + "' "))),
-                               directorgroupprodit = DrGroupProfit.ToString(),
-                               Travelfund = trfund.ToString(),
-                               carfund = carfunds.ToString(),
-                               performancebonus = perfund.ToString(),
-                               housefund = hfund.ToString(),
-                               directorbonus = wallet.ToString(),
+                               directorgroupprodit = DrGroupProfit,
+                               Travelfund = trfund,
+                               carfund = carfunds,
+                               performancebonus = perfund,
+                               housefund = hfund,
+                               directorbonus = wallet,
                                Total_Point = String.Format("{0:f}", Convert.ToDouble(dr["levelincome"].ToString()))
                            });
 
@@ -296,7 +296,7 @@ namespace Api
                            {
                                LevelNumber = dr["Levels"].ToString(),
                                Tlcount = dr["tlcount"].ToString(),
-                               Income = String.Format("{0:F}", Convert.ToDouble(dr["tlincome"])).ToString()
+                               Income = String.Format("{0:F}", Convert.ToDouble(dr["tlincome"]))
                            });
 
                 return MSR.ToList();
@@ -354,26 +354,26 @@ namespace Api
                 var MSR = (from dr in d.AsEnumerable()
                            select new _MemberDetails()
                            {
-                               LeftChild = Leftvalue.ToString(),
-                               RightChild = Rightvalue.ToString(),
-                               TotalUpgradedLeft = TotalUpgradedLeft.ToString(),
-                               TotalUpgradedRight = TotalUpgradedRight.ToString(),
+                               LeftChild = Leftvalue,
+                               RightChild = Rightvalue,
+                               TotalUpgradedLeft = TotalUpgradedLeft,
+                               TotalUpgradedRight = TotalUpgradedRight,
 
-                               LeftTotalUnpaid = LeftTotalUnpaid.ToString(),
-                               RightTotalUnpaid = RightTotalUnpaid.ToString(),
-                               TotalLeftDirect = TotalLeftDirect.ToString(),
-                               TotalRightDirect = TotalRightDirect.ToString(),
-                               TotalLeftDirectPaid = TotalLeftDirectPaid.ToString(),
-                               TotalRightDirectPaid = TotalRightDirectPaid.ToString(),
-                               TotalLeftBV = TotalLeftBV.ToString(),
-                               TotalRightBV = TotalRightBV.ToString(),
+                               LeftTotalUnpaid = LeftTotalUnpaid,
+                               RightTotalUnpaid = RightTotalUnpaid,
+                               TotalLeftDirect = TotalLeftDirect,
+                               TotalRightDirect = TotalRightDirect,
+                               TotalLeftDirectPaid = TotalLeftDirectPaid,
+                               TotalRightDirectPaid = TotalRightDirectPaid,
+                               TotalLeftBV = TotalLeftBV,
+                               TotalRightBV = TotalRightBV,
                                GroupBusiness = dr["GPV"].ToString(),
 
-                               TotalLeftRightChild = TotalLeftRightChild.ToString(),
-                               TotalLrftRightUpgradedID = TotalLrftRightUpgradedID.ToString(),
-                               LeftRightTotalUnpaidID = LeftRightTotalUnpaidID.ToString(),
-                               TotalDirect = TotalDirect.ToString(),
-                               TotalDirectPaid = TotalDirectPaid.ToString()
+                               TotalLeftRightChild = TotalLeftRightChild,
+                               TotalLrftRightUpgradedID = TotalLrftRightUpgradedID,
+                               LeftRightTotalUnpaidID = LeftRightTotalUnpaidID,
+                               TotalDirect = TotalDirect,
+                               TotalDirectPaid = TotalDirectPaid
                            });
 
                 return MSR.ToList();

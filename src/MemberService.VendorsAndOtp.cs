@@ -259,7 +259,6 @@ namespace Api
                     return strMessage;
                 }
                 SqlCommand cmd = new SqlCommand();
-                cmd = new SqlCommand();
                 cmd.CommandText = "Sp_generatotp";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Connection = con;
@@ -333,7 +332,6 @@ namespace Api
                     return strMessage;
                 }
                 SqlCommand cmd = new SqlCommand();
-                cmd = new SqlCommand();
                 cmd.CommandText = "Sp_generatotp";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Connection = con;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using System.Net;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json;
@@ -612,8 +611,7 @@ namespace Api
         public List<_userprofile> getuserprofile(string mRegno)
         {
             string MemImage;
-            string Query = "";
-            Query = "Select L.loginID,M.fName+' '+isnull(M.lName,'') as Name,m.regno,M.address,M.mobile,isnull(M.emailid,'N/A') as emailid,isnull(M.pincode,'N/A') as pincode,isnull(M.nameappearoncheque,'N/A')as nameappearoncheque,isnull(M.accountno,'N/A')as accountno,isnull(M.ifsccode,'N/A')as ifsccode,isnull(M.corebank,'N/A')as corebank,isnull(M.mempan,'N/A')as mempan,S.statename,C.cityname,I.Loginid as Scode, I.memimage from member_master M,Member_Master I,member_login L,state S, City C where M.regno=L.regno and M.sid=S.sid and M.ctid = C.ctid and M.introregno=I.regno and M.regno=" + Convert.ToInt64(mRegno) + "";
+            string Query = "Select L.loginID,M.fName+' '+isnull(M.lName,'') as Name,m.regno,M.address,M.mobile,isnull(M.emailid,'N/A') as emailid,isnull(M.pincode,'N/A') as pincode,isnull(M.nameappearoncheque,'N/A')as nameappearoncheque,isnull(M.accountno,'N/A')as accountno,isnull(M.ifsccode,'N/A')as ifsccode,isnull(M.corebank,'N/A')as corebank,isnull(M.mempan,'N/A')as mempan,S.statename,C.cityname,I.Loginid as Scode, I.memimage from member_master M,Member_Master I,member_login L,state S, City C where M.regno=L.regno and M.sid=S.sid and M.ctid = C.ctid and M.introregno=I.regno and M.regno=" + Convert.ToInt64(mRegno) + "";
             string memimg = GetParamScalar("select imageurl from member_master where regno =@regno", new SqlParameter("@regno", Convert.ToInt64(mRegno))).ToString();
             if (memimg=="")
             {
@@ -643,7 +641,7 @@ namespace Api
                                ifsccode = dr["ifsccode"].ToString(),
                                corebank = dr["corebank"].ToString(),
                                mempan = dr["mempan"].ToString(),
-                               dpurl = MemImage.ToString(),
+                               dpurl = MemImage,
                                Walletamt=GetBalance(dr["regno"].ToString(),0).ToString()
                            };
                 return List.ToList<_userprofile>();

@@ -16,11 +16,11 @@ namespace Api
         /// </summary>
         public _Dashboard(double _selfpurcomm, double _dwnpurcomm, double _venRefComm, double _vengiftcashback, double _totalearn)
         {
-            this.selfpurcomm = string.Format("{0:f}", _selfpurcomm).ToString() ;
-            this.dwnpurcomm = string.Format("{0:f}", _dwnpurcomm).ToString();
-            this.venRefComm = string.Format("{0:f}", _venRefComm).ToString();
-            this.vengiftcashback = string.Format("{0:f}", _vengiftcashback).ToString();
-            this.totalearn = string.Format("{0:f}", _totalearn).ToString();
+            this.selfpurcomm = string.Format("{0:f}", _selfpurcomm);
+            this.dwnpurcomm = string.Format("{0:f}", _dwnpurcomm);
+            this.venRefComm = string.Format("{0:f}", _venRefComm);
+            this.vengiftcashback = string.Format("{0:f}", _vengiftcashback);
+            this.totalearn = string.Format("{0:f}", _totalearn);
         }
 
         [DataMember(Order = 0)]
