@@ -393,9 +393,7 @@ namespace Api
                 this._mDataCom.CommandType = CommandType.Text;
                 this._mDataCom.CommandText = strSql;
                 this._mDataCom.CommandTimeout = 14400;
-                SqlDataReader dr;
-                dr = _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
-                return dr;
+                return _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
             }
 
 
@@ -409,9 +407,7 @@ namespace Api
                 {
                     _mDataCom.Parameters.Add(arrParam[X]);
                 }
-                SqlDataReader dr;
-                dr = _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
-                return dr;
+                return _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
             }
 
             public SqlDataReader GetDataReaderSP(SqlParameter[] arrParam, string strSPName)
@@ -424,9 +420,7 @@ namespace Api
                 {
                     _mDataCom.Parameters.Add(arrParam[X]);
                 }
-                SqlDataReader dr;
-                dr = _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
-                return dr;
+                return _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
             }
 
             public SqlDataReader GetDataReaderSP(string strSPName)
@@ -435,9 +429,7 @@ namespace Api
                 this._mDataCom.CommandType = CommandType.StoredProcedure;
                 this._mDataCom.CommandText = strSPName;
                 this._mDataCom.CommandTimeout = 300;
-                SqlDataReader dr;
-                dr = _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
-                return dr;
+                return _mDataCom.ExecuteReader(CommandBehavior.CloseConnection);
             }
 
 
