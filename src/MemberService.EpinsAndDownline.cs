@@ -497,12 +497,12 @@ namespace Api
             string strmsg = null;
             string ssql = "update member_master set fname=@fname, lname=@lname,address=@address,emailid=@emailid, mobile=@mobile,pincode=@pincode where regno=" + Convert.ToInt64(mRegno).ToString();
             SqlCommand upcmd = new SqlCommand(ssql, con);
-            upcmd.Parameters.AddWithValue("@fname", fName.ToString().Trim());
-            upcmd.Parameters.AddWithValue("@lname", lName.ToString().Trim());
-            upcmd.Parameters.AddWithValue("@address", address.ToString().Trim());
-            upcmd.Parameters.AddWithValue("@emailid", emailid.ToString().Trim());
-            upcmd.Parameters.AddWithValue("@mobile", mobile.ToString().Trim());
-            upcmd.Parameters.AddWithValue("@pincode", pincode.ToString().Trim());
+            upcmd.Parameters.AddWithValue("@fname", fName.Trim());
+            upcmd.Parameters.AddWithValue("@lname", lName.Trim());
+            upcmd.Parameters.AddWithValue("@address", address.Trim());
+            upcmd.Parameters.AddWithValue("@emailid", emailid.Trim());
+            upcmd.Parameters.AddWithValue("@mobile", mobile.Trim());
+            upcmd.Parameters.AddWithValue("@pincode", pincode.Trim());
             bool opened = con.State != ConnectionState.Open;
             if (opened) con.Open();
             int result = upcmd.ExecuteNonQuery();

@@ -74,7 +74,7 @@ namespace Api
         public string _GoogleDeatilsaddresss(string brid, string latitude, string longitude, string geoaddress)
         {
             string strResult = null;
-            string sql = "update branch_master set latitude='" + SqlLiteral(latitude.ToString().Trim()) + "', longitude='" + SqlLiteral(longitude.ToString().Trim()) + "',geoaddress='" + SqlLiteral(geoaddress.ToString().Trim()) + "' where brid='" + SqlLiteral(brid) + "'";
+            string sql = "update branch_master set latitude='" + SqlLiteral(latitude.Trim()) + "', longitude='" + SqlLiteral(longitude.Trim()) + "',geoaddress='" + SqlLiteral(geoaddress.Trim()) + "' where brid='" + SqlLiteral(brid) + "'";
             int p = objDut.ExecuteSql(sql);
             if (p > 0)
             {

@@ -176,7 +176,6 @@ namespace Api
             int nextpayout = 0;
             int closed_pay = 0;
             payout = Convert.ToInt32(objDut.GetScalar("Select isnull(Max(PayId),0) From Payout").ToString());
-            int payoutid = payout + 1;
             closed_pay = Convert.ToInt32(objDut.GetScalar("select isnull(max(payid),0) from payout"));
             nextpayout = Convert.ToInt32(objDut.GetScalar("select top 1  isnull(payid,1) from payout where payid <>" + closed_pay.ToString() + "  order by payid desc "));
             String wallet = String.Format("{0:f}", Convert.ToDouble(objDut.GetScalar("select isnull(sum(riincome),0) from member_payout where regno=" + mRegno)));

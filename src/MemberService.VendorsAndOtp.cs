@@ -399,10 +399,8 @@ namespace Api
                 sc.Send(mail);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-
-                string mess = "Error: " + ex.Message;
                 return false;
             }
         }
@@ -446,14 +444,13 @@ namespace Api
             DateTime today1 = System.Convert.ToDateTime(objDut.GetScalar("select top 1 isnull(tdate,'01/01/1999') as tdate from  temptable order by id desc"));
             DateTime currentDate = GetDateTime();
             string TDate = currentDate.ToString("dd/MM/yyyy");
-            string tdat = today1.ToString("dd/MM/yyyy");
             var TotalDays = (currentDate - today1).TotalDays;
             if (TotalDays >= 2)
             {
                 string currentday = TDate.Substring(0, 2);
                 if (currentday == "01")
                 {
-                    int i = objDut.ExecuteSql("Update member_master set otp=0");
+                    objDut.ExecuteSql("Update member_master set otp=0");
                 }
             }
         }

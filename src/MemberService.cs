@@ -17,12 +17,10 @@ namespace Api
     {
         SqlCommand cmd;
         SqlCommand cmd1;
-        SqlCommand cmd2;
         SqlDataReader sdr;
         SqlTransaction Trans;
         long OrderNo;
         int res;
-        string dob;
 
         private static SqlCommand ParamCommand(string query, SqlConnection conn, SqlParameter[] args)
         {
@@ -488,7 +486,7 @@ namespace Api
                             if (result > 0)
                             {
                                 string RegNo = result.ToString();
-                                int result1 = ExecuteParamSql("update member_login set EPASSWORD=@tpass,APPPASS=@apppass where REGNO=" + Convert.ToInt64(RegNo) + " ", new SqlParameter("@tpass", tpass), new SqlParameter("@apppass", apppass));
+                                ExecuteParamSql("update member_login set EPASSWORD=@tpass,APPPASS=@apppass where REGNO=" + Convert.ToInt64(RegNo) + " ", new SqlParameter("@tpass", tpass), new SqlParameter("@apppass", apppass));
                                 DataTable dt2 = objDut.GetDataTable("select regno,loginid,randomid,firstPassword,fname,mobile,emailid,regdate,introRegNo from member_master where regno=" + Convert.ToInt64(RegNo) + "");
                                 if (dt2.Rows.Count > 0)
                                 {
