@@ -5,8 +5,12 @@ set -e
 cd "$(dirname "$0")"
 command -v mono >/dev/null && command -v pg_ctlcluster >/dev/null || { apt-get update && apt-get install -y mono-complete postgresql; }
 pkill -f 'stubs/(SqlServer|Outside)/bin' || true
-pg_ctlcluster 15 main start 2>/dev/null || true
-su postgres -c "psql -qc \"alter user postgres password 'postgres'\""
+# a cluster that is down may have left its socket lock behind, or still be exiting: clear the lock and retry
+until su postgres -c "psql -qc \"alter user postgres password 'postgres'\"" 2>/dev/null; do
+  [ $((tries += 1)) -le 30 ] || { echo "PostgreSQL did not start" >&2; exit 1; }
+  pg_ctlcluster 15 main status >/dev/null 2>&1 || rm -f /var/run/postgresql/.s.PGSQL.5432.lock
+  pg_ctlcluster 15 main start 2>/dev/null || sleep 1
+done
 su postgres -c "dropdb --if-exists shop && createdb shop"
 su postgres -c "psql -q -v ON_ERROR_STOP=1 -d shop" < db/schema.sql
 for project in stubs/SqlServer stubs/Outside tests; do dotnet build -nologo -v q "$project"; done
